@@ -1,0 +1,99 @@
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Xml;
+
+namespace DuOS_Configuration_Tool
+{
+    public partial class Camera : UserControl
+    {
+ 
+        private XmlDocument _config;
+        MainWindow MW;
+
+        public Camera(MainWindow mainWindow)
+        {
+            InitializeComponent();
+            MW = mainWindow;
+        }
+
+        /// <summary>
+        /// "1" checks the box; any other number, or no swapcamera element, clears it. Setting
+        /// IsChecked here fires the checkbox handlers, which write into the document.
+        /// </summary>
+        public void loadValues(XmlDocument doc)
+        {
+            _config = doc;
+
+            XmlNode node = doc.SelectSingleNode(MainWindow.SwapCamera);
+
+            if (_config.SelectSingleNode("//swapcamera") != null)
+            {
+
+                string cameraswapStatus = node.InnerText;
+
+
+                if (int.Parse(cameraswapStatus) == 1)
+                {
+                    inbox.IsChecked = true;
+                }
+                else
+                {
+                    inbox.IsChecked = false;
+                }
+            }
+            else
+            {
+                inbox.IsChecked = false;
+            }
+
+        }
+
+        /// <summary>
+        /// On first check, creates duos/swapcamera/enabled so that configs without it gain the
+        /// element, then sets it to "1". Save is enabled only when intialloadingCheck is 0.
+        /// </summary>
+        private void facing_Checked(object sender, RoutedEventArgs e)
+        {
+           
+            if (_config.SelectSingleNode("duos/swapcamera/enabled") == null)
+            {
+                XmlNode setupNode = _config.SelectSingleNode("duos");
+                XmlNode rotateNode = _config.CreateNode(XmlNodeType.Element, "swapcamera", null);
+                XmlNode enabled1 = _config.CreateNode(XmlNodeType.Element, "enabled", null);
+                enabled1.InnerText = "1";
+                rotateNode.AppendChild(enabled1);
+
+                setupNode.AppendChild(rotateNode);
+            }
+            XmlNode rotate = _config.SelectSingleNode("duos/swapcamera/enabled");
+                rotate.InnerText = "1";
+
+            if (MW.intialloadingCheck == 0)
+            {
+                MW.btnSave.IsEnabled = true;
+            }
+
+            
+        }
+
+        /// <summary>
+        /// Enables Save whatever intialloadingCheck is, so unchecking during load also marks the
+        /// settings dirty.
+        /// </summary>
+        private void facing_Unchecked(object sender, RoutedEventArgs e)
+        {
+           
+            XmlNode camswapnode = _config.SelectSingleNode("duos/swapcamera/enabled");
+            camswapnode.InnerText = "0";
+             MW.btnSave.IsEnabled = true;
+           
+            
+        }
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Xml;
+
+
+
+namespace DuOS_Configuration_Tool
+{
+
+    public partial class DevicesSettings : UserControl
+    {
+        private Camera cs;
+        private GamepadWindow gmpds;
+        private HwGPS gps;
+        private SerialComPort serialport;
+        
+
+
+        /// <summary>
+        /// Builds all four device panels once and keeps them for the life of this control. The tab
+        /// handler only moves them in and out of the grid, so what they hold survives tab switches.
+        /// </summary>
+        public DevicesSettings(MainWindow mainWindow)
+        {
+            InitializeComponent();
+            cs = new Camera(mainWindow);
+            gmpds = new GamepadWindow(mainWindow);
+            gps = new HwGPS(mainWindow);
+            serialport = new SerialComPort(mainWindow);
+            // Cross-wires serial port and GPS so each side can rebuild its port list when the
+            // other changes selection. The serial list leaves out the port held by GPS.
+            serialport.SerialSelectionChanged += gps.SerialSelectionChanged;
+            gps.GpsSelectionChanged += serialport.GpsSelectionChanged;
+        }
+
+
+
+        public void loadValues(XmlDocument doc)
+        {
+            cs.loadValues(doc);
+            gmpds.loadValues(doc);
+            gps.loadValues(doc);
+            serialport.loadValues(doc);
+        }
+
+        
+       
+
+        /// <summary>
+        /// Camera has no updateChanges step because its checkbox handlers write straight into the
+        /// shared XmlDocument.
+        /// </summary>
+        public void updateChanges()
+        {
+            gmpds.updateChanges();
+            gps.updateChanges();
+            serialport.updateChanges();
+        }
+
+
+
+        private void TabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+
+
+            // Matches on the TabItem x:Name, so these case labels must track the names in
+            // DevicesSettings.xaml.
+            switch (((sender as TabControl).SelectedItem as TabItem).Name)
+            {
+                   
+                
+
+                case "Camera":
+                    // The Contains guard makes reselecting the tab already shown a no-op, so the
+                    // same control is never added to Children twice.
+                    if (!grddevicessettings.Children.Contains(cs))
+                    {
+                        grddevicessettings.Children.Add(cs);
+                        grddevicessettings.Children.Remove(gmpds);
+                        grddevicessettings.Children.Remove(gps);
+                        grddevicessettings.Children.Remove(serialport);
+                    }
+                    break;
+                case "Gamepad":
+                    if (!grddevicessettings.Children.Contains(gmpds))
+                    {
+                        grddevicessettings.Children.Add(gmpds);
+                        grddevicessettings.Children.Remove(cs);
+                        grddevicessettings.Children.Remove(gps);
+                        grddevicessettings.Children.Remove(serialport);
+                    }
+                    break;
+                case "GPS":
+                    if (!grddevicessettings.Children.Contains(gps))
+                    {
+                        gps.GPSgroupBox.Height = 120;
+                        grddevicessettings.Children.Add(gps);
+                        grddevicessettings.Children.Remove(cs);
+                        grddevicessettings.Children.Remove(serialport);
+                        grddevicessettings.Children.Remove(gmpds);
+                    }
+    
+                    break;
+                case "SerialPort":
+                    if (!grddevicessettings.Children.Contains(serialport))
+                    {
+                        grddevicessettings.Children.Add(serialport);
+                        grddevicessettings.Children.Remove(cs);
+                        grddevicessettings.Children.Remove(gps);
+                        grddevicessettings.Children.Remove(gmpds);
+                    }
+                    break;
+
+
+            }
+        }
+        
+    }   
+}

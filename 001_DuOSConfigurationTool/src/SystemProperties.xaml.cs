@@ -1,0 +1,174 @@
+using System;
+using System.Text;
+using System.Xml;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms;
+using libSysEvent;
+using System.Windows.Threading;
+using System.Diagnostics;
+
+
+
+
+namespace DuOS_Configuration_Tool
+{
+        public partial class SystemProperties : System.Windows.Controls.UserControl
+        {
+
+            private XmlDocument _config;
+            libSysEvent.Ubus ubus = new libSysEvent.Ubus();
+            MainWindow MW;
+            /// <summary>
+            /// True if any running process is named exactly DuOS. It is called on load, on save and
+            /// on every focus change of the model box.
+            /// </summary>
+            public bool isDuOSRunning()
+            {
+                bool running = false;
+                Process[] pname = Process.GetProcesses();
+                foreach (Process x in pname)
+                {
+                    if (x.ProcessName.Equals("DuOS"))
+                        running = true;
+                }
+                return running;
+
+            }
+            /// <summary>
+            /// Method name sent over ubus for the property update; the payload is "imei:model".
+            /// </summary>
+            public const string ANDROID_PROPERTIES = "com.jalbevio.imei.model";
+
+            public SystemProperties(MainWindow mainWindow)
+            {
+                InitializeComponent();
+                MW = mainWindow;
+            }
+
+            public void loadValues(XmlDocument doc)
+            {
+                _config = doc;
+                // Checked only at load time. If DuOS was not running then, the model box stays
+                // read-only until loadValues runs again.
+                if (!isDuOSRunning())
+                    txtModel.IsReadOnly = true;
+
+                XmlNode node = _config.SelectSingleNode(MainWindow.PropertiesImei);
+                if (node != null)
+                {
+                    txtImei.Text = node.InnerText;
+                }
+                XmlNode node1 = _config.SelectSingleNode(MainWindow.PropertiesModel);
+                if (node1 != null)
+                {
+                    txtModel.Text = node1.InnerText;
+                }
+
+             
+            }
+
+    
+            /// <summary>
+            /// Only fills the box and marks the settings dirty. Nothing is stored until
+            /// updateChanges runs.
+            /// </summary>
+            private void btnCreateImei_Click(object sender, RoutedEventArgs e)
+            {
+                MW.btnSave.IsEnabled = true;
+                Random rd = new Random();
+                StringBuilder imeiNumber = new StringBuilder();
+                for (int count = 0; count < 15; count++)
+                {
+                    imeiNumber.Append(rd.Next(0, 9));
+                }
+                txtImei.Text = imeiNumber.ToString();
+
+            }
+
+            public void updateChanges()
+            {
+                XmlNode node;
+                byte[] buff = new byte[1024];
+                int offset = 0;
+                String inputValue;
+
+                String model = txtModel.Text;
+                inputValue = txtImei.Text;
+                // ':' separates the fields of the "imei:model" payload, so it is rejected in both
+                // boxes.
+                if (model.Contains(":") || inputValue.Contains(":"))
+                {
+                    System.Windows.Forms.MessageBox.Show((string)MW.Resources["special_char_check"], (string)MW.Resources["error"], MessageBoxButtons.OK);
+                    return;
+                }
+                    
+
+               
+                // MaxLength 15 in the XAML caps typing, so this check catches shorter input.
+                if (inputValue.Length != 15)
+                {
+                    System.Windows.Forms.MessageBox.Show((string)MW.Resources["imei_validate"], (string)MW.Resources["error"], MessageBoxButtons.OK);
+                    return;
+                }
+
+
+                // The emulator is updated live only while it is running. The XML is written either
+                // way.
+                if (isDuOSRunning() == true)
+                {
+                   
+                    // For example "123456789012345:Pixel".
+                    string propsettings = inputValue + ":" + model;
+      
+                    ubus.connect();
+                    // offset is the running length of buff: header bytes plus the appended string,
+                    // then passed to execute_method.
+                    offset = ubus.create_msg_header(buff, ANDROID_PROPERTIES);
+                    offset += ubus.msg_add_string(buff, offset, propsettings);
+                    ubus.execute_method(buff, offset);
+
+                }
+
+                // Missing nodes are not created here, so a config without them keeps no IMEI or
+                // model.
+                node = _config.SelectSingleNode(MainWindow.PropertiesImei);
+                if (node != null)
+                {
+                    node.InnerText = txtImei.Text;
+                }
+
+                XmlNode node1 = _config.SelectSingleNode(MainWindow.PropertiesModel);
+                if (node1 != null)
+                {
+                    node1.InnerText = txtModel.Text;
+                }
+
+                _config.Save(MW.getXmlFilePath() + "\\config.xml");
+
+                // Save is disabled again only after a full save. The validation returns above
+                // leave it enabled.
+                MW.btnSave.IsEnabled = false;
+            }
+
+            private void txtModel_GotFocus(object sender, RoutedEventArgs e)
+            {
+                if (!isDuOSRunning())
+                    textBlockWarning.Text = (string)MW.Resources["prop_launch_err"];
+                else
+                    MW.btnSave.IsEnabled = true;
+            }
+
+            private void txtModel_LostFocus(object sender, RoutedEventArgs e)
+            {
+                if (!isDuOSRunning())
+                    textBlockWarning.Text = "";
+            }
+
+            private void txtImei_GotFocus(object sender, RoutedEventArgs e)
+            {
+                MW.btnSave.IsEnabled = true;
+            }
+        }
+
+}
