@@ -712,7 +712,7 @@ namespace DuOS_Configuration_Tool
         }
         /**
 * \brief GetTotalMemoryInMB
-	 \n  private static uint GetTotalMemoryInMB()
+	 \n  public static uint GetTotalMemoryInMB()
 * 	 \n
 *  For getting the value of TotalMemery
 * 	 \n
@@ -720,7 +720,7 @@ namespace DuOS_Configuration_Tool
 * 	 \n
 * \return uint
 */
-        private static uint GetTotalMemoryInMB()
+        public static uint GetTotalMemoryInMB()
         {
             uint TotalMemory = 0;
             string Query = "SELECT Capacity FROM Win32_PhysicalMemory";

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using System.Xml;
-using libsysevent;
+using libSysEvent;
 
 namespace DuOS_Configuration_Tool
 {

@@ -25,11 +25,16 @@ namespace SysEvent
             GpsStatusEvt gpsStatusEvt = new GpsStatusEvt(ubus);
             gpsStatusEvt.registerUbus(ubus);
             gpsStatusEvt.start();
+            LocationService locationService = new LocationService();
+            locationService.init();
             // Dispatches bus messages until handle_messages returns false. The GPS status thread
             // is a background thread and ends with Main.
             while (ubus.handle_messages(-1))
             {
             }
+            // The location service's finalizer stops its watchers and listener, so it must stay
+            // reachable for as long as Main runs.
+            GC.KeepAlive(locationService);
         }
     }
 }
