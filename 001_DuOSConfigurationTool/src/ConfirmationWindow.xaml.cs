@@ -11,36 +11,14 @@ namespace DuOS_Configuration_Tool
     private MainWindow window;
 
     /// <summary>
-    /// Loads the string dictionary for the current culture. For example en-US maps to
-    /// StringResources/StringResources.en_US.xaml. If that fails, en_US is loaded instead.
+    /// Merges the string dictionary for the current culture (see MainWindow.loadStringResources).
     /// </summary>
     public ConfirmationWindow(MainWindow mainwindow)
     {
       InitializeComponent();
 
-            string Resource = "StringResources/StringResources";
-            string currentculture=System.Windows.Forms.Application.CurrentCulture.Name;
-            currentculture=currentculture.Replace("-","_");
-            ResourceDictionary resource = new ResourceDictionary();
-            string path;           
+          Resources.MergedDictionaries.Add(MainWindow.loadStringResources());
 
-            try
-            {
-                
-                 path = Resource + "." + currentculture+".xaml";
-                 Console.WriteLine(path);
-                 resource.Source = new Uri(path, UriKind.Relative);
-                 Resources.MergedDictionaries.Add(resource); 
-            }
-          catch
-          {
-    
-                Console.WriteLine("User Selected language is not supported.Enabling the english language by default");
-                 path = Resource + "."+ "en_US.xaml";
-                 resource.Source = new Uri(path, UriKind.Relative);
-                 Resources.MergedDictionaries.Add(resource);
-          }
-          
           // FindResource throws when a key is missing, so every culture dictionary needs "yes" and
           // "no".
           MessageBoxManager.Yes = (string)FindResource("yes");

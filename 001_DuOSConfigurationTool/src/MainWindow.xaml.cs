@@ -85,7 +85,7 @@ namespace DuOS_Configuration_Tool
         public MainWindow()
         {
             InitializeComponent();
-            loadStringResources();
+            Resources.MergedDictionaries.Add(loadStringResources());
 
             ram_size = AdvancedSettings.GetTotalMemoryInMB();
             _config = new XmlDocument();
@@ -120,22 +120,30 @@ namespace DuOS_Configuration_Tool
         }
 
         /// <summary>
-        /// Merges StringResources/StringResources.&lt;culture&gt;.xaml, or en_US when the user's
-        /// culture has none.
+        /// Loads the string dictionary for the current culture. For example en-US maps to
+        /// StringResources/StringResources.en_US.xaml. If that fails, en_US is loaded instead.
         /// </summary>
-        private void loadStringResources()
+        public static ResourceDictionary loadStringResources()
         {
-            string currentculture = System.Windows.Forms.Application.CurrentCulture.Name.Replace("-", "_");
+            string Resource = "StringResources/StringResources";
+            string currentculture = System.Windows.Forms.Application.CurrentCulture.Name;
+            currentculture = currentculture.Replace("-", "_");
             ResourceDictionary resource = new ResourceDictionary();
+            string path;
+
             try
             {
-                resource.Source = new Uri("StringResources/StringResources." + currentculture + ".xaml", UriKind.Relative);
+                path = Resource + "." + currentculture + ".xaml";
+                Console.WriteLine(path);
+                resource.Source = new Uri(path, UriKind.Relative);
             }
             catch
             {
-                resource.Source = new Uri("StringResources/StringResources.en_US.xaml", UriKind.Relative);
+                Console.WriteLine("User Selected language is not supported.Enabling the english language by default");
+                path = Resource + "." + "en_US.xaml";
+                resource.Source = new Uri(path, UriKind.Relative);
             }
-            Resources.MergedDictionaries.Add(resource);
+            return resource;
         }
 
         /// <summary>
