@@ -3,6 +3,8 @@
 // DUOS_GPS_FIXES, one "latitude longitude" line per fix in invariant culture. A started watcher
 // reports Initializing, then gives one fix a second, reporting Ready with the first fix and
 // NoData after the last. Without the file it reports Disabled and TryStart returns false.
+// All watchers stand for one GPS device, so its reports reach them one at a time: one lock,
+// shared by every watcher, is held while a report (PositionChanged or StatusChanged) is raised.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -64,6 +66,7 @@ namespace System.Device.Location
     {
         const string FIXES_VARIABLE = "DUOS_GPS_FIXES";
         static readonly TimeSpan FIX_INTERVAL = TimeSpan.FromSeconds(1);
+        static readonly object device = new object();
 
         /// <summary>
         /// Start and Stop each begin a new run; a feeding thread stops reporting once its run is
@@ -130,7 +133,8 @@ namespace System.Device.Location
                     Thread.Sleep(FIX_INTERVAL);
                 if (thisRun != run)
                     return;
-                PositionChanged?.Invoke(this, new GeoPositionChangedEventArgs<GeoCoordinate>(new GeoPosition<GeoCoordinate>(fixes[i])));
+                lock (device)
+                    PositionChanged?.Invoke(this, new GeoPositionChangedEventArgs<GeoCoordinate>(new GeoPosition<GeoCoordinate>(fixes[i])));
                 if (i == 0)
                     ReportStatus(thisRun, GeoPositionStatus.Ready);
             }
@@ -140,8 +144,11 @@ namespace System.Device.Location
 
         void ReportStatus(int thisRun, GeoPositionStatus status)
         {
-            if (thisRun == run)
-                StatusChanged?.Invoke(this, new GeoPositionStatusChangedEventArgs(status));
+            lock (device)
+            {
+                if (thisRun == run)
+                    StatusChanged?.Invoke(this, new GeoPositionStatusChangedEventArgs(status));
+            }
         }
     }
 }
