@@ -157,6 +157,10 @@ namespace DuOS_Configuration_Tool
                 sumode.IsChecked = true;
             }
 
+            //Port Forwarding
+            System.Xml.XmlNode port_forwarding = doc.SelectSingleNode(MainWindow.PortForward + "/enabled");
+            PortForwarding.IsChecked = (int.Parse(port_forwarding.InnerText) != 0);
+
             //Moderate Resolution
             System.Xml.XmlNode ml = doc.SelectSingleNode(MainWindow.ModerateResolution);
             if(ml != null)
@@ -299,6 +303,9 @@ namespace DuOS_Configuration_Tool
                 System.Xml.XmlNode systemmodify = _config.SelectSingleNode(MainWindow.SystemModify);
                 systemmodify.InnerText = "1";
             }
+
+            //Port Forwarding
+            _config.SelectSingleNode(MainWindow.PortForward + "/enabled").InnerText = portforwardingValue.ToString();
 
             /********* Ubus Applying root changes *********/
             byte[] ubus_buf = new byte[1024];
