@@ -147,14 +147,11 @@ namespace DuOS_Configuration_Tool
         }
 
         /// <summary>
-        /// The folder of the user's config.xml: SystemDrive\Users\&lt;last part of
-        /// USERPROFILE&gt;\.DuOS.
+        /// The folder of the user's config.xml, as PortForwardingWindow finds it.
         /// </summary>
         public string getXmlFilePath()
         {
-            string userPath = Environment.GetEnvironmentVariable("USERPROFILE");
-            return Environment.GetEnvironmentVariable("SystemDrive") + "\\Users\\" +
-                   userPath.Substring(userPath.LastIndexOf('\\') + 1) + "\\.DuOS";
+            return PortForwardingWindow.getXmlFilePath();
         }
 
         /// <summary>

@@ -197,7 +197,7 @@ namespace DuOS_Configuration_Tool
         /// Only the last folder of USERPROFILE is kept and placed under SystemDrive\Users. For
         /// example SystemDrive "C:" and USERPROFILE "D:\Profiles\abc" give "C:\Users\abc\.DuOS".
         /// </summary>
-        public string getXmlFilePath()
+        public static string getXmlFilePath()
         {
             String drive = System.Environment.GetEnvironmentVariable("SystemDrive");
             String userPath = System.Environment.GetEnvironmentVariable("USERPROFILE");
