@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using libSysEvent;
 using Xunit;
@@ -71,17 +73,62 @@ namespace DuOS.Tests
         [Fact]
         public void Unregistering_a_path_stops_its_delivery()
         {
+            // The paths go out as UTF-8, longer than their characters: the messages after them
+            // stay in step only if their lengths count bytes.
             BusClient receiver = new BusClient(port);
-            receiver.Register("test.service");
-            receiver.Register("test.other");
-            Assert.True(receiver.Ubus.unregister_object_path("test.service"));
-            receiver.Listen("test.other");
+            receiver.Register("test.café");
+            receiver.Register("test.naïve");
+            Assert.True(receiver.Ubus.unregister_object_path("test.café"));
+            receiver.Listen("test.naïve");
 
             Ubus sender = Sender();
-            BusClient.Send(sender, "test.service", "lost");
-            BusClient.Send(sender, "test.other", "after");
+            BusClient.Send(sender, "test.café", "lost");
+            BusClient.Send(sender, "test.naïve", "after");
 
-            Assert.Equal("after", receiver.NextString("test.other"));
+            Assert.Equal("after", receiver.NextString("test.naïve"));
+        }
+
+        [Fact]
+        public void A_client_connects_again_after_disconnecting()
+        {
+            BusClient receiver = new BusClient(port);
+            receiver.Register("test.service");
+            receiver.Listen("test.service");
+
+            Ubus sender = Sender();
+            sender.disconnect();
+            Assert.True(sender.connect());
+            BusClient.Send(sender, "test.service", "again");
+
+            Assert.Equal("again", receiver.NextString("test.service"));
+        }
+
+        [Fact]
+        public void A_message_that_arrives_in_pieces_is_read_whole()
+        {
+            // A peer of the test's own in the daemon's place, writing one method in three pieces.
+            TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
+            peer.Start();
+            BusClient receiver = new BusClient(((IPEndPoint)peer.LocalEndpoint).Port);
+            receiver.Register("test.service");
+            receiver.Dispatch();
+            using (TcpClient daemonSide = peer.AcceptTcpClient())
+            {
+                daemonSide.NoDelay = true;
+                byte[] method = new byte[64];
+                int length = receiver.Ubus.create_msg_header(method, "test.service");
+                length += receiver.Ubus.msg_add_string(method, length, "in pieces");
+                method[2] = (byte)length;
+                NetworkStream stream = daemonSide.GetStream();
+                foreach (int[] piece in new[] { new[] { 0, 10 }, new[] { 10, 12 }, new[] { 22, length - 22 } })
+                {
+                    stream.Write(method, piece[0], piece[1]);
+                    Thread.Sleep(200);
+                }
+
+                Assert.Equal("in pieces", receiver.NextString("test.service"));
+            }
+            peer.Stop();
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using libSysEvent;
 using Xunit;
@@ -119,9 +120,14 @@ namespace DuOS.Tests
         /// </summary>
         public void Listen(string path)
         {
-            dispatcher.Start();
+            Dispatch();
             Send(Ubus, path, "ready");
             Assert.Equal("ready", NextString(path));
+        }
+
+        public void Dispatch()
+        {
+            dispatcher.Start();
         }
 
         public byte[] Next(int timeoutMs = 15000)
@@ -139,7 +145,7 @@ namespace DuOS.Tests
         public string Payload(string path, byte[] method)
         {
             Assert.Equal(path, msg_get_string(method, get_msg_hdr_size()));
-            return msg_get_string(method, get_msg_hdr_size() + path.Length + 1);
+            return msg_get_string(method, get_msg_hdr_size() + Encoding.UTF8.GetByteCount(path) + 1);
         }
 
         public static void Send(Ubus ubus, string path, string value)

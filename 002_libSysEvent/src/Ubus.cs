@@ -53,7 +53,7 @@ namespace libSysEvent
             }
             if (retLen == 0)
                 return "";
-            String retVal = Encoding.Default.GetString(method, offset, retLen);
+            String retVal = Encoding.UTF8.GetString(method, offset, retLen);
             return retVal;
         }
 
@@ -100,6 +100,9 @@ namespace libSysEvent
         }
         public Boolean connect()
         {
+            // disconnect drops the client, so connecting again starts with a new one.
+            if (mClient == null)
+                mClient = new TcpClient();
             if (mClient.Connected == false)
             {
                 try
@@ -140,9 +143,9 @@ namespace libSysEvent
             UInt32 Reserved = 0;
             UInt16 Length = MessageHdr.SIZE; /* 16 */
             Length += 2;
-            // Length is 16 header + 2 command + path + terminator, for example 16 + 2 + 4 + 1 = 23
-            // for "test". It counts characters while the bytes sent are UTF-8.
-            Length += (UInt16)(path.Length + 1);
+            // Length is 16 header + 2 command + the path's UTF-8 bytes + terminator, for example
+            // 16 + 2 + 4 + 1 = 23 for "test".
+            Length += (UInt16)(Encoding.UTF8.GetByteCount(path) + 1);
 
             try
             {
@@ -160,9 +163,8 @@ namespace libSysEvent
                 bwriter.Write((byte)0);
                 bwriter.Flush();
                 KeyValuePair<UbusMethodHandler, int> pair = new KeyValuePair<UbusMethodHandler, int>(handler, cookie);
-                // Dictionary.Add throws on a duplicate path; that exception is not caught here and
-                // comes after the message has already been sent.
-                cookieMap.Add(path, pair);
+                // Registering a path again hands it to the new handler, as the daemon does.
+                cookieMap[path] = pair;
             }
             catch (SocketException e)
             {
@@ -186,7 +188,7 @@ namespace libSysEvent
             UInt32 reserved = 0;
             UInt16 length = MessageHdr.SIZE;
             length += 2;
-            length += (UInt16)(path.Length + 1);
+            length += (UInt16)(Encoding.UTF8.GetByteCount(path) + 1);
             try
             {
                 bwriter.Write((UInt16)MessageType.CONTROL);
@@ -301,9 +303,8 @@ namespace libSysEvent
             // A missing path gives null, which matches no key in handle_method.
             if (len == 0)
                 return null;
-            // The path is decoded with Encoding.Default while it was sent as UTF-8, so non-ASCII
-            // paths may not compare equal to the registered key.
-            string temp = Encoding.Default.GetString(msg_buf, MessageHdr.SIZE, len);
+            // The path was sent as UTF-8, like the registered key it is compared with.
+            string temp = Encoding.UTF8.GetString(msg_buf, MessageHdr.SIZE, len);
             return temp;
         }
 
@@ -397,12 +398,14 @@ namespace libSysEvent
             int msg_len = 0;
             try
             {
-                // A single Read may return fewer bytes than asked when the stream delivers the
-                // header in pieces; a short read is treated as failure here.
-                if (MessageHdr.SIZE != breader.Read(msg_buf, 0, MessageHdr.SIZE))
+                // ReadBytes keeps reading while the stream delivers the message in pieces, and
+                // comes back short only when the connection ends.
+                byte[] header = breader.ReadBytes(MessageHdr.SIZE);
+                if (MessageHdr.SIZE != header.Length)
                 {
                     return -1;
                 }
+                header.CopyTo(msg_buf, 0);
                 msg_len = msg_buf[3] << 8 | msg_buf[2];
                 // The length field counts the 16-byte header too, so a value of 16 or less means
                 // no body and is rejected, as is anything above the 1024-byte buffer.
@@ -411,10 +414,12 @@ namespace libSysEvent
                     return -1;
                 }
                 msg_len -= MessageHdr.SIZE;
-                if (msg_len != breader.Read(msg_buf, MessageHdr.SIZE, msg_len))
+                byte[] body = breader.ReadBytes(msg_len);
+                if (msg_len != body.Length)
                 {
                     return -1;
                 }
+                body.CopyTo(msg_buf, MessageHdr.SIZE);
             }
             catch (SocketException e)
             {
@@ -436,8 +441,7 @@ namespace libSysEvent
         /* Disconnect client */
         public void disconnect()
         {
-            // After disconnect mClient is null, so any later connect call throws instead of
-            // reconnecting.
+            // After disconnect mClient is null, and connect makes a new one.
             if (mClient != null)
             {
                 mClient.Close();
