@@ -133,6 +133,33 @@ namespace DuOS.Tests
                 Assert.False(stream.DataAvailable);
             }
         }
+
+        [Fact]
+        public void After_the_last_client_quits_the_next_one_gets_the_fixes_from_the_start()
+        {
+            StartSysEvent(8);
+
+            using (TcpClient first = Programs.Connect(60000))
+            {
+                first.ReceiveTimeout = 15000;
+                BinaryWriter writer = new BinaryWriter(first.GetStream());
+                writer.Write(1);
+                writer.Write(1);
+                Assert.Equal(Position(0), new BinaryReader(first.GetStream()).ReadString());
+                writer.Write(0);
+                Thread.Sleep(500);
+            }
+
+            // Both watchers start again, each giving the first fix.
+            using (TcpClient next = Programs.Connect(60000))
+            {
+                next.ReceiveTimeout = 15000;
+                new BinaryWriter(next.GetStream()).Write(1);
+                BinaryReader reader = new BinaryReader(next.GetStream());
+                Assert.Equal(Position(0), reader.ReadString());
+                Assert.Equal(Position(0), reader.ReadString());
+            }
+        }
     }
 
     /// <summary>

@@ -86,9 +86,11 @@ namespace SysEvent
                 ManagementObjectSearcher objSearcher = new ManagementObjectSearcher("SELECT UserName FROM Win32_ComputerSystem");
                 ManagementObjectCollection objCollection = objSearcher.Get();
                 string domainUser = (string)objCollection.Cast<ManagementBaseObject>().First()["UserName"];
-                if (domainUser.Contains("\\"))
+                // With no one logged on to the console there is no user name, and WMI is left to
+                // find the path.
+                if (domainUser != null && domainUser.Contains("\\"))
                 {
-                    string uName = domainUser.Substring(domainUser.LastIndexOf("\\")); //try fetching only user name
+                    string uName = domainUser.Substring(domainUser.LastIndexOf("\\") + 1); //try fetching only user name
                     var user = new NTAccount(uName);
                     SecurityIdentifier sid = null;
                     string stringSid = null;
@@ -141,7 +143,7 @@ namespace SysEvent
             foreach (ManagementObject envVar in myScope.Get())
             {
                 Console.WriteLine("UserName: {0}", envVar["UserName"]);
-                userName = envVar["UserName"].ToString();
+                userName = Convert.ToString(envVar["UserName"]);
             }
             // Strips the domain, so "PC\bob" becomes "bob". A name without a backslash is used as
             // is.

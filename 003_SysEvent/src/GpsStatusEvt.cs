@@ -128,9 +128,9 @@ namespace SysEvent
             // Create the change event watcher.
             GeoCoordinateWatcher watcher = new GeoCoordinateWatcher();
 
-            // Catch the StatusChanged event.
-            watcher.Start();
+            // Catch the StatusChanged event, from before Start so that no early status is missed.
             watcher.StatusChanged += new EventHandler<GeoPositionStatusChangedEventArgs>(watcher_StatusChanged);
+            watcher.Start();
 
             Console.WriteLine("Enter any key to quit.");
         }

@@ -112,7 +112,9 @@ namespace SysEvent
             String data = e.Position.Location.Longitude + " " + e.Position.Location.Latitude;
             lastGPSLocation = data;
             Console.WriteLine("send: "+data+"\n");
-            clientlist.ForEach((writer) => {
+            // The list's lock keeps each string whole and the list intact while client threads
+            // change it; the copy lets a failed writer be removed while the others are served.
+            lock (clientlist) clientlist.ToList().ForEach((writer) => {
                 try
                 {
                     BinaryWriter bw = (BinaryWriter)writer;
@@ -133,7 +135,7 @@ namespace SysEvent
             // Resends only while at least one start is outstanding and a position has been seen.
             if (gps_startref != 0 && lastGPSLocation.Length!=0)
             {
-                clientlist.ForEach((writer) => {
+                lock (clientlist) clientlist.ToList().ForEach((writer) => {
                     Console.WriteLine("send from tmrcb: " + lastGPSLocation + "\n");
                     try
                     {
@@ -222,7 +224,7 @@ namespace SysEvent
             String data = e.Position.Location.Longitude + " " + e.Position.Location.Latitude;
 
             Console.WriteLine("send: " + data + "\n");
-            clientlist.ForEach((writer) =>
+            lock (clientlist) clientlist.ToList().ForEach((writer) =>
             {
                 try
                 {
@@ -266,6 +268,8 @@ namespace SysEvent
             NetworkStream clientStream = tcpClient.GetStream();
             BinaryReader br = new BinaryReader(clientStream);
             BinaryWriter bw = new BinaryWriter(clientStream);
+            // This session's CMD_STARTs not yet undone by a CMD_STOP.
+            int starts = 0;
             while (true)
             {
                 Int32 cmd = 0;
@@ -277,7 +281,7 @@ namespace SysEvent
                 catch
                 {
                     Console.WriteLine("client disconnected from the server or Socket error\n");
-                    clientlist.Remove(bw);
+                    lock (clientlist) clientlist.Remove(bw);
                     break;
                 }
 
@@ -285,20 +289,31 @@ namespace SysEvent
                 {
                     Console.WriteLine("start gps data sending to client\n");
                     // Each CMD_START adds this writer once more, and each CMD_STOP removes one
-                    // copy, so starts and stops should pair.
-                    clientlist.Add(bw);
-                    start_gpslistener();
+                    // copy; a CMD_STOP with no start of this session left is ignored.
+                    lock (clientlist)
+                    {
+                        clientlist.Add(bw);
+                        start_gpslistener();
+                        starts++;
+                    }
                 }
                 else if (cmd == CMD_STOP)
                 {
                     Console.WriteLine("stop gps data sending to client\n");
-                    clientlist.Remove(bw);
-                    stop_gpslistener();
+                    lock (clientlist)
+                    {
+                        if (starts > 0)
+                        {
+                            starts--;
+                            clientlist.Remove(bw);
+                            stop_gpslistener();
+                        }
+                    }
                 }
                 else if (cmd == CMD_QUIT)
                 {
                     Console.WriteLine("quit thread\n");
-                    clientlist.Remove(bw);
+                    lock (clientlist) clientlist.Remove(bw);
                     break;
                 }
                 else
@@ -306,6 +321,17 @@ namespace SysEvent
                     Console.WriteLine("read invalid cmd  " + cmd+" \n");
                 }
             }
+            // Quitting or leaving undoes the session's outstanding starts, so the watchers and
+            // timer stop with the last client.
+            lock (clientlist)
+            {
+                for (; starts > 0; starts--)
+                {
+                    clientlist.Remove(bw);
+                    stop_gpslistener();
+                }
+            }
+            tcpClient.Close();
             Console.WriteLine("thread exited\n");
            
         }
