@@ -159,6 +159,14 @@ namespace DuOS_Configuration_Tool
 
             //Port Forwarding
             System.Xml.XmlNode port_forwarding = doc.SelectSingleNode(MainWindow.PortForward + "/enabled");
+            // A config without this node gets it, off and first under portforwarding as the rules
+            // window expects, so that saving and the rules window find it.
+            if (port_forwarding == null)
+            {
+                System.Xml.XmlNode portforwarding = doc.SelectSingleNode(MainWindow.PortForward) ?? doc.SelectSingleNode("duos").AppendChild(doc.CreateElement("portforwarding"));
+                port_forwarding = portforwarding.PrependChild(doc.CreateElement("enabled"));
+                port_forwarding.InnerText = "0";
+            }
             PortForwarding.IsChecked = (int.Parse(port_forwarding.InnerText) != 0);
 
             //Moderate Resolution
@@ -403,9 +411,10 @@ namespace DuOS_Configuration_Tool
 
             if ((fps.IsChecked == true) && (fps.IsChecked != null))
             {
-                // FPSDropDown.Text must parse as an integer, or int.Parse throws. Values outside
-                // 15 to 60 fall back to 60, which also resets the shown text.
-                int fpsVal = int.Parse(FPSDropDown.Text);
+                // Text that is empty or no integer, like a value outside 15 to 60, falls back to
+                // 60, which also resets the shown text.
+                int fpsVal;
+                int.TryParse(FPSDropDown.Text, out fpsVal);
                 if ((fpsVal >= 15) && (fpsVal <= 60))
                 {
                     configuredFPS = fpsVal.ToString();

@@ -18,7 +18,7 @@ namespace DuOS_Configuration_Tool
         }
 
         /// <summary>
-        /// "1" checks the box; any other number, or no swapcamera element, clears it. Setting
+        /// "1" checks the box; any other text, or no swapcamera/enabled element, clears it. Setting
         /// IsChecked here fires the checkbox handlers, which write into the document.
         /// </summary>
         public void loadValues(XmlDocument doc)
@@ -27,13 +27,13 @@ namespace DuOS_Configuration_Tool
 
             XmlNode node = doc.SelectSingleNode(MainWindow.SwapCamera);
 
-            if (_config.SelectSingleNode("//swapcamera") != null)
+            if (node != null)
             {
 
                 string cameraswapStatus = node.InnerText;
+                int swapStatus;
 
-
-                if (int.Parse(cameraswapStatus) == 1)
+                if (int.TryParse(cameraswapStatus, out swapStatus) && swapStatus == 1)
                 {
                     inbox.IsChecked = true;
                 }
@@ -59,7 +59,7 @@ namespace DuOS_Configuration_Tool
             if (_config.SelectSingleNode("duos/swapcamera/enabled") == null)
             {
                 XmlNode setupNode = _config.SelectSingleNode("duos");
-                XmlNode rotateNode = _config.CreateNode(XmlNodeType.Element, "swapcamera", null);
+                XmlNode rotateNode = _config.SelectSingleNode("duos/swapcamera") ?? _config.CreateNode(XmlNodeType.Element, "swapcamera", null);
                 XmlNode enabled1 = _config.CreateNode(XmlNodeType.Element, "enabled", null);
                 enabled1.InnerText = "1";
                 rotateNode.AppendChild(enabled1);
@@ -85,7 +85,9 @@ namespace DuOS_Configuration_Tool
         {
            
             XmlNode camswapnode = _config.SelectSingleNode("duos/swapcamera/enabled");
-            camswapnode.InnerText = "0";
+            // Without the element the camera is not swapped, so there is nothing to clear.
+            if (camswapnode != null)
+                camswapnode.InnerText = "0";
              MW.btnSave.IsEnabled = true;
            
             

@@ -68,11 +68,14 @@ namespace DuOS_Configuration_Tool
 
             // If the longer side of the primary screen is under 800 pixels, small size is disabled
             // and normal is forced. For example, a 768x600 screen gives 768, which is below 800.
-            // This runs after the stored value is applied, so it wins over it.
+            // This runs after the stored value is applied, so it wins over it; automatic sizing
+            // stays automatic.
             if (((screenWidth > screenHeight) ? screenWidth : screenHeight) < 800)
             {
                 SmallScreenBtn.IsEnabled = false;
                 NormalScreenBtn.IsChecked = true;
+                if (resModeNode == null)
+                    MW.lowResModeValue = 3;
             }
 
             //Music Path
@@ -273,14 +276,13 @@ namespace DuOS_Configuration_Tool
         }
 
         /// <summary>
-        /// isSharedFolderModify is set before the dialog opens, so cancelling still marks the
-        /// shared folders as modified. The picture and video handlers set it only on OK.
+        /// isSharedFolderModify is set only on OK, as in the other folder handlers, so cancelling
+        /// marks nothing as modified.
         /// </summary>
         private void btnMusic_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                isSharedFolderModify = true;
                 FolderBrowserDialog dlg = new FolderBrowserDialog();
                 dlg.ShowNewFolderButton = true;
                 // OK writes the path into the document at once, so updateChanges does not depend
@@ -289,6 +291,7 @@ namespace DuOS_Configuration_Tool
                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     MW.btnSave.IsEnabled = true;
+                    isSharedFolderModify = true;
                     txtMusic.Text = dlg.SelectedPath;
                     XmlNode musicPath = _config.SelectSingleNode(MainWindow.MusicFolderPath);
                     musicPath.InnerText = dlg.SelectedPath;
@@ -380,12 +383,12 @@ namespace DuOS_Configuration_Tool
         {
             try
             {
-                isSharedFolderModify = true;
                 FolderBrowserDialog dlg = new FolderBrowserDialog();
                 dlg.ShowNewFolderButton = true;
                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     MW.btnSave.IsEnabled = true;
+                    isSharedFolderModify = true;
                     txtDocument.Text = dlg.SelectedPath;
                     XmlNode documentPath = _config.SelectSingleNode(MainWindow.DocumentFolderPath);
                     documentPath.InnerText = dlg.SelectedPath;

@@ -58,10 +58,7 @@ namespace DuOS_Configuration_Tool
                     autoBtn.Visibility = Visibility.Visible;
                     manualBtn.Visibility = Visibility.Visible;
                     GPSgroupBox.Height = 120; 
-                    // The check uses "//configuration" anywhere in the document, while the read
-                    // below uses the hwgps path, so a configuration element elsewhere would make
-                    // HwGPSConfiguration null here.
-                    if (_config.SelectSingleNode("//configuration") != null)
+                    if (_config.SelectSingleNode("duos/devices/hwgps/configuration") != null)
                     {
                         XmlNode HwGPSConfiguration = _config.SelectSingleNode("duos/devices/hwgps/configuration");
 
@@ -87,7 +84,7 @@ namespace DuOS_Configuration_Tool
                                 ShowConfiguration();
                                   GPSgroupBox.Height = 330; 
 
-                                if (_config.SelectSingleNode("//bps") != null)
+                                if (_config.SelectSingleNode("duos/devices/hwgps/bps") != null)
                                 {
                                     XmlNode BpsNode = _config.SelectSingleNode("duos/devices/hwgps/bps");
                                     // comPortsItems is reused as the index for every lookup below,
@@ -240,9 +237,8 @@ namespace DuOS_Configuration_Tool
                     devicesNode.AppendChild(tempNode);
                 }
 
-                // Ensures the configuration element exists so configNode below is not null; the
-                // check searches the whole document for the name.
-                if (_config.SelectSingleNode("//configuration") == null)
+                // Ensures the configuration element exists so configNode below is not null.
+                if (_config.SelectSingleNode("duos/devices/hwgps/configuration") == null)
                 {
                     XmlNode hwgpsParent = _config.SelectSingleNode("duos/devices/hwgps", null);
                     XmlNode hwConfig = _config.CreateNode(XmlNodeType.Element, "configuration", null);
@@ -375,13 +371,12 @@ namespace DuOS_Configuration_Tool
 
         /// <summary>
         /// Each value is read from the current SelectedItem; a list with no selection makes
-        /// ToString throw. The existence checks search the whole document by element name, not only
-        /// under hwgps.
+        /// ToString throw.
         /// </summary>
         private void addConfigurationNodes()
         {
             var selectedBPSItem = BPSList.SelectedItem;
-            if (_config.SelectSingleNode("//bps") != null)
+            if (_config.SelectSingleNode("//duos/devices/hwgps/bps") != null)
             {
                 XmlNode bpsNode = _config.SelectSingleNode("//duos/devices/hwgps/bps");
                 bpsNode.InnerText = selectedBPSItem.ToString();
@@ -395,7 +390,7 @@ namespace DuOS_Configuration_Tool
             }
 
             var selectedDataBitsItem = DataBitList.SelectedItem;
-            if (_config.SelectSingleNode("//databits") != null)
+            if (_config.SelectSingleNode("//duos/devices/hwgps/databits") != null)
             {
                 XmlNode dataBitsNode = _config.SelectSingleNode("//duos/devices/hwgps/databits");
                 dataBitsNode.InnerText = selectedDataBitsItem.ToString();
@@ -409,7 +404,7 @@ namespace DuOS_Configuration_Tool
             }
 
             var selectedParityItem = ParityList.SelectedItem;
-            if (_config.SelectSingleNode("//parity") != null)
+            if (_config.SelectSingleNode("//duos/devices/hwgps/parity") != null)
             {
                 XmlNode parityNode = _config.SelectSingleNode("//duos/devices/hwgps/parity");
                 // Parity is written as a numeric code, the reverse of the mapping in loadValues:
@@ -464,7 +459,7 @@ namespace DuOS_Configuration_Tool
             }
 
             var selectedStopBitItem = StopBitList.SelectedItem;
-            if (_config.SelectSingleNode("//stopbits") != null)
+            if (_config.SelectSingleNode("//duos/devices/hwgps/stopbits") != null)
             {
                 XmlNode stopbitsNode = _config.SelectSingleNode("//duos/devices/hwgps/stopbits");
                 stopbitsNode.InnerText = selectedStopBitItem.ToString();
@@ -495,8 +490,11 @@ namespace DuOS_Configuration_Tool
             else if ((bool)!GPS.IsChecked)
             {
                 gpsstatus = "off";
-                GPSgroupBox.Height = 120;
+                GPSgroupBox.Height = 80;
                 MW.btnSave.IsEnabled = true;
+                COMPortList.Visibility = Visibility.Hidden;
+                textBlockCOM.Visibility = Visibility.Hidden;
+                AutoBaud.Visibility = Visibility.Hidden;
                 autoBtn.Visibility = Visibility.Hidden;
                 manualBtn.Visibility = Visibility.Hidden;
                 HideConfiguration();

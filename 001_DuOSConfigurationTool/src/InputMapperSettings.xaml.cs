@@ -52,7 +52,7 @@ namespace DuOS_Configuration_Tool
         { 
             Ubus mUbus;
             // Only the first process named exactly "DuOS" is used, and the method returns after
-            // it; with none found, the message below is shown.
+            // it; with none found, or no answer from it, the message below is shown.
             foreach (Process pList in Process.GetProcesses()) 
             { 
                 if (pList.ProcessName.Equals("DuOS"))
@@ -67,12 +67,16 @@ namespace DuOS_Configuration_Tool
                     MW._duos_width = 0;
                     requestcoordinates(mUbus, "get", GET_CONFIGDETAILS_OBJ_PATH);
 
-                    // Blocks the calling thread until both sizes are nonzero, which they were
-                    // reset to above; this loop never changes them, so it relies on code elsewhere
-                    // to set them, and it never ends if no reply arrives.
-                    while ( MW._duos_width == 0 || MW._duos_height == 0 )
+                    // Waits up to 5 s for both sizes, which PackageNameEvents sets when DuOS
+                    // answers; without an answer the message below is shown.
+                    for (int wait = 0; wait < 50 && ( MW._duos_width == 0 || MW._duos_height == 0 ); wait++)
                     {
                         Thread.Sleep(100);
+                    }
+                    if (MW._duos_width == 0 || MW._duos_height == 0)
+                    {
+                        mUbus.disconnect();
+                        break;
                     }
 
                     IntPtr handle = pList.MainWindowHandle;

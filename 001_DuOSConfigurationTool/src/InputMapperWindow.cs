@@ -140,6 +140,7 @@ namespace DuOS_Configuration_Tool
                 // Both bounds are inclusive, so 0 and 2048 pass.
                 if (x < 0 || x > 2048 || y < 0 || y > 2048)
                 {
+                    contextMenuStrip.Close();
                     System.Windows.Forms.MessageBox.Show("You can not capture this area");
                     return;
                 }
@@ -198,13 +199,13 @@ namespace DuOS_Configuration_Tool
                 }
             }
 
-            // Matches ':' plus the key anywhere in a line, across both sections and every gesture.
-            // Removing "L" therefore also matches a line holding L1 or LJOYSTICK_UP. Only one line
-            // goes: the text of the last match, removed at its first occurrence. When nothing
-            // matches, the list is unchanged, but the file is still rewritten.
+            // Matches the key field of "GESTURE:KEY[:x,y]" lines, as Opening reads it, across
+            // both sections and every gesture. Only one line goes: the text of the last match,
+            // removed at its first occurrence. When nothing matches, the list is unchanged, but
+            // the file is still rewritten.
             foreach (string x in str_readed)
             {
-                if (x.Contains(":" + str))
+                if (x.Split(':').Length >= 2 && x.Split(':')[1] == str)
                 {
                     index = str_readed.IndexOf(x);
                 }

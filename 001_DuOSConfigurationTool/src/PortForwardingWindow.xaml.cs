@@ -245,7 +245,7 @@ namespace DuOS_Configuration_Tool
             {
                 row = rulesSet.Tables[0].Rows.Count - 1;
             }
-            if(row!=-1 && row<=rulesSet.Tables[0].Rows.Count)
+            if(row!=-1 && row<rulesSet.Tables[0].Rows.Count)
             {
                 isDataChanged = true;            
                 // Rows loaded or added here are never accepted, so Delete removes them outright
@@ -276,6 +276,7 @@ namespace DuOS_Configuration_Tool
                     if (isTableValid())
                     {
                         this.updateRules();
+                        this.Close();
                     }
                 }
                 else
@@ -296,15 +297,15 @@ namespace DuOS_Configuration_Tool
             int numberOfRules = rulesTable.Rows.Count;
             for (int i = 0; i < numberOfRules ; i++)
             {
-                // Ports are compared as text; the first failing rule stops the check, host port
-                // before guest port.
-                if(rulesTable.Rows[i]["HostPort"].ToString() == "0" || rulesTable.Rows[i]["HostPort"].ToString() == "")
+                // Ports are compared as text, so an empty port or one of zeros only is zero; the
+                // first failing rule stops the check, host port before guest port.
+                if(rulesTable.Rows[i]["HostPort"].ToString().TrimStart('0') == "")
                 {
                     System.Windows.Forms.MessageBox.Show("Current Port Forwarding Rules are Not Valid." + "\n" + "Host port value shouldn't be Zero",
                         "Warning", System.Windows.Forms.MessageBoxButtons.OK);
                     return false;
                 }
-                if (rulesTable.Rows[i]["GuestPort"].ToString() == "0" || rulesTable.Rows[i]["GuestPort"].ToString() == "")
+                if (rulesTable.Rows[i]["GuestPort"].ToString().TrimStart('0') == "")
                 {
                     System.Windows.Forms.MessageBox.Show("Current Port Forwarding Rules are Not Valid." + "\n" + "Guest port value shouldn't be Zero",
                         "Warning", System.Windows.Forms.MessageBoxButtons.OK);
@@ -329,6 +330,8 @@ namespace DuOS_Configuration_Tool
                 }
             }
             catch { }
+            // The edit is over, so Insert and Delete act on the rules again.
+            colIndex = -1;
         }
 
         private void grdRules_BeginningEdit(object sender, DataGridBeginningEditEventArgs e)
@@ -379,8 +382,8 @@ namespace DuOS_Configuration_Tool
 
         private void Port_Forwaring_Rules_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // colIndex is -1 only until the first cell edit begins; nothing here sets it back, so
-            // Insert and Delete work only before any edit.
+            // colIndex is -1 while no cell is being edited, so Insert and Delete do not act on
+            // the rules during an edit.
             if (e.Key == Key.Insert && colIndex == -1)
             {
                 btnAddRule_Click(sender, e);

@@ -134,7 +134,8 @@ namespace DuOS_Configuration_Tool
                     deviceNode.AppendChild(serialPortNode);
                 }
 
-                // Index 0 is the placeholder, so choosing it removes the saved port.
+                // Index 0 is the placeholder, so choosing it removes the saved port; with no
+                // choice at all the saved port is kept.
                 if (SerialPortList.SelectedIndex == 0)
                 {
                     XmlNode node = _config.SelectSingleNode(MainWindow.SerialComPort);
@@ -143,7 +144,7 @@ namespace DuOS_Configuration_Tool
                         node.ParentNode.RemoveChild(node);
                     }
                 }
-                else
+                else if (SerialPortList.SelectedIndex > 0)
                 {
                     object sender2 = SerialPortList.SelectedItem;
                     XmlNode node = _config.SelectSingleNode(MainWindow.SerialComPort);

@@ -49,10 +49,11 @@ namespace DuOS_Configuration_Tool
             public void loadValues(XmlDocument doc)
             {
                 _config = doc;
-                // Checked only at load time. If DuOS was not running then, the model box stays
-                // read-only until loadValues runs again.
+                // Checked at each load: the model box is writable only if DuOS is running then.
                 if (!isDuOSRunning())
                     txtModel.IsReadOnly = true;
+                else
+                    txtModel.IsReadOnly = false;
 
                 XmlNode node = _config.SelectSingleNode(MainWindow.PropertiesImei);
                 if (node != null)
@@ -80,7 +81,7 @@ namespace DuOS_Configuration_Tool
                 StringBuilder imeiNumber = new StringBuilder();
                 for (int count = 0; count < 15; count++)
                 {
-                    imeiNumber.Append(rd.Next(0, 9));
+                    imeiNumber.Append(rd.Next(0, 10));
                 }
                 txtImei.Text = imeiNumber.ToString();
 
