@@ -53,14 +53,12 @@ namespace libSysEvent
             }
             if (retLen == 0)
                 return "";
-            String retVal = Encoding.UTF8.GetString(method, offset, retLen);
-            return retVal;
+            return Encoding.UTF8.GetString(method, offset, retLen);
         }
 
         public int get_msg_hdr_size()
         {
-            // This must stay equal to MessageHdr.SIZE.
-            return 16; /* sizeof(msg_hdr) */
+            return MessageHdr.SIZE;
         }
     }
 
@@ -149,17 +147,16 @@ namespace libSysEvent
 
             try
             {
-                bwriter.Write((UInt16)MessageType.CONTROL);
+                bwriter.Write(MessageType.CONTROL);
                 bwriter.Write(Length);
 
                 bwriter.Write(Id);
                 bwriter.Write(PeerId);
                 bwriter.Write(Reserved);
 
-                bwriter.Write((UInt16)ControlCmds.REGISTER_OBJECT_PATH);
+                bwriter.Write(ControlCmds.REGISTER_OBJECT_PATH);
 
-                UTF8Encoding temp = new UTF8Encoding();
-                bwriter.Write(temp.GetBytes(path));
+                bwriter.Write(Encoding.UTF8.GetBytes(path));
                 bwriter.Write((byte)0);
                 bwriter.Flush();
                 KeyValuePair<UbusMethodHandler, int> pair = new KeyValuePair<UbusMethodHandler, int>(handler, cookie);
@@ -191,14 +188,13 @@ namespace libSysEvent
             length += (UInt16)(Encoding.UTF8.GetByteCount(path) + 1);
             try
             {
-                bwriter.Write((UInt16)MessageType.CONTROL);
+                bwriter.Write(MessageType.CONTROL);
                 bwriter.Write(length);
                 bwriter.Write(id);
                 bwriter.Write(peerid);
                 bwriter.Write(reserved);
-                bwriter.Write((UInt16)ControlCmds.UNREGISTER_OBJECT_PATH);
-                UTF8Encoding temp = new UTF8Encoding();
-                bwriter.Write(temp.GetBytes(path));
+                bwriter.Write(ControlCmds.UNREGISTER_OBJECT_PATH);
+                bwriter.Write(Encoding.UTF8.GetBytes(path));
                 bwriter.Write((byte)0);
                 bwriter.Flush();
                 // The map entry is removed only after the unregister message is flushed; if the
@@ -242,8 +238,7 @@ namespace libSysEvent
 
         public int msg_add_string(byte[] method, int offset, String value)
         {
-            UTF8Encoding temp = new UTF8Encoding();
-            Byte[] encodedBytes = temp.GetBytes(value);
+            Byte[] encodedBytes = Encoding.UTF8.GetBytes(value);
             Array.Copy(encodedBytes, 0, method, offset, encodedBytes.Length);
             method[offset + encodedBytes.Length] = (byte)'\0';
             return encodedBytes.Length + 1;
@@ -304,8 +299,7 @@ namespace libSysEvent
             if (len == 0)
                 return null;
             // The path was sent as UTF-8, like the registered key it is compared with.
-            string temp = Encoding.UTF8.GetString(msg_buf, MessageHdr.SIZE, len);
-            return temp;
+            return Encoding.UTF8.GetString(msg_buf, MessageHdr.SIZE, len);
         }
 
         /* handle method request */
@@ -357,10 +351,8 @@ namespace libSysEvent
                 Dbg.DuOSLog(Dbg.DUOS_INFO, "Received data\n");
                 msg_type = (UInt16)((msg_buf[1] << 8) | msg_buf[0]);
                 length = (UInt16)((msg_buf[3] << 8) | msg_buf[2]);
-                // The id is read little-endian from bytes 4 to 7. Since + binds tighter than |,
-                // byte 5 is shifted and then byte 4 is added before the OR; the result matches for
-                // byte values.
-                id = (UInt32)((msg_buf[7] << 24) | (msg_buf[6] << 16) | (msg_buf[5] << 8) + msg_buf[4]);
+                // The id is read little-endian from bytes 4 to 7.
+                id = (UInt32)((msg_buf[7] << 24) | (msg_buf[6] << 16) | (msg_buf[5] << 8) | msg_buf[4]);
 
                 /* We only handle MT_TYPE_MESSAGE */
                 if ((msg_type & MessageFlagsMask.MT) == MessageType.METHOD)
@@ -378,7 +370,7 @@ namespace libSysEvent
                     // Only a RETURN whose id matches the caller's id ends the loop; methods and
                     // signals that arrive in the meantime are dispatched and the loop keeps
                     // reading.
-                    if (id != MSG_INVALID_ID && (long)id == id_match)
+                    if (id != MSG_INVALID_ID && id == id_match)
                     {
                         /* for now ignore the return path */
                         return true;
@@ -431,10 +423,10 @@ namespace libSysEvent
                 Dbg.DuOSLog(Dbg.DUOS_ERR, "WARN: Connection Failure." + e.ToString());
                 return -1;
             }
-            // This assigns the field, not the local; the local held only the body size, so 16 is
-            // added back to give the full message length.
-            this.msg_len = msg_len + 16;
-            return (msg_len + 16);
+            // This assigns the field, not the local; the local held only the body size, so the
+            // header size is added back to give the full message length.
+            this.msg_len = msg_len + MessageHdr.SIZE;
+            return (msg_len + MessageHdr.SIZE);
         }
 
 
