@@ -134,16 +134,16 @@ namespace SysEvent
         /* This way we can also uniquely identify and get object in real time instead of querying local registry files in hard disk*/
         public string getXmlFilePathUsingWmi()
         {
-            string objectsPath;
+            string accountName;
             string SID = "";
             string UPath = "";
             string userName = "";
             // If several rows come back, the last one's UserName is used.
-            ManagementObjectSearcher myScope = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_ComputerSystem");
-            foreach (ManagementObject envVar in myScope.Get())
+            ManagementObjectSearcher systemSearcher = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_ComputerSystem");
+            foreach (ManagementObject computerSystem in systemSearcher.Get())
             {
-                Console.WriteLine("UserName: {0}", envVar["UserName"]);
-                userName = Convert.ToString(envVar["UserName"]);
+                Console.WriteLine("UserName: {0}", computerSystem["UserName"]);
+                userName = Convert.ToString(computerSystem["UserName"]);
             }
             // Strips the domain, so "PC\bob" becomes "bob". A name without a backslash is used as
             // is.
@@ -154,26 +154,26 @@ namespace SysEvent
             }
             Dbg.DuOSLog(Dbg.DUOS_INFO, "userName :" + userName);
             // Escaping keeps a quote in the user name from ending the WQL string literal.
-            SelectQuery myQuery = new SelectQuery("Select * from Win32_UserAccount where Name='" + escapeWql(userName) + "'");
-            ManagementObjectSearcher objectSearcher = new ManagementObjectSearcher(myQuery);
-            foreach (ManagementObject user in objectSearcher.Get())
+            SelectQuery accountQuery = new SelectQuery("Select * from Win32_UserAccount where Name='" + escapeWql(userName) + "'");
+            ManagementObjectSearcher accountSearcher = new ManagementObjectSearcher(accountQuery);
+            foreach (ManagementObject user in accountSearcher.Get())
             {
                 SID = user["SID"].ToString();
-                objectsPath = user["Name"].ToString();
+                accountName = user["Name"].ToString();
                 // The SID is taken before the name check, so with no exact match the last returned
                 // account's SID is kept.
-                if (objectsPath.CompareTo(userName) == 0)
+                if (accountName.CompareTo(userName) == 0)
                 {
                     break;
                 }
             }
             Dbg.DuOSLog(Dbg.DUOS_INFO, "SID :" + SID);
 
-            SelectQuery myQuery2 = new SelectQuery("Select * from Win32_UserProfile where SID='" + escapeWql(SID) + "'");
-            ManagementObjectSearcher objectSearcher2 = new ManagementObjectSearcher(myQuery2);
-            foreach (ManagementObject user in objectSearcher2.Get())
+            SelectQuery profileQuery = new SelectQuery("Select * from Win32_UserProfile where SID='" + escapeWql(SID) + "'");
+            ManagementObjectSearcher profileSearcher = new ManagementObjectSearcher(profileQuery);
+            foreach (ManagementObject profile in profileSearcher.Get())
             {
-                UPath = user["LocalPath"].ToString();
+                UPath = profile["LocalPath"].ToString();
             }
             // If no profile row matched, UPath is still "" and the result is the relative
             // "\.DuOS\config.xml".
@@ -241,20 +241,20 @@ namespace SysEvent
         /// node under port gives map["/duos/gps/port"] = "5". A repeated path overwrites the map
         /// entry but adds another list entry.
         /// </summary>
-        int buildConfigValues(XmlNode node, string path, string path2)
+        int buildConfigValues(XmlNode node, string dottedPath, string slashPath)
         {
             if (node.HasChildNodes)
             {
                 for (int i = 0; i < node.ChildNodes.Count; i++)
                 {
-                    buildConfigValues(node.ChildNodes[i], path + "." + node.Name, path2 + "/" + node.Name);
+                    buildConfigValues(node.ChildNodes[i], dottedPath + "." + node.Name, slashPath + "/" + node.Name);
                 }
             }
             else
             {
                 string value = node.InnerText;
-                _config_values.Add(new KeyValuePair<string, string>(path, value));
-                _config_value_map[path2] = value;
+                _config_values.Add(new KeyValuePair<string, string>(dottedPath, value));
+                _config_value_map[slashPath] = value;
             }
             return 0;
         }

@@ -64,7 +64,6 @@ namespace SysEvent
             tmr.Elapsed += new ElapsedEventHandler(TimerCB);
             tmr.Enabled = true;
             clientlist = new List<Object>();
-            IPAddress subnetMask = new IPAddress(new byte[]{192,168,56,1});// set filter for virtualbox interface
             IPAddress bindAddress = IPAddress.Loopback;
             // Binds to the IPv4 address of the VirtualBox host-only adapter so the guest can
             // connect, otherwise to loopback. With several IPv4 addresses the last one wins.
@@ -77,10 +76,9 @@ namespace SysEvent
                     foreach (var ip in ipProps.UnicastAddresses)
                     {
                         // look for IPv4 address
-                        if (ProtocolFamily.InterNetwork.ToString() == ip.Address.AddressFamily.ToString())
+                        if (ip.Address.AddressFamily == AddressFamily.InterNetwork)
                         {
-                            var address = ip.Address;
-                            bindAddress = address;
+                            bindAddress = ip.Address;
                             Console.WriteLine("Found Virtualbox IP " + ip.Address);
                         }
                     }
