@@ -364,12 +364,12 @@ namespace DuOS_Configuration_Tool
             // not under duos/system where density and fps are created.
             if (moderateResolution == null)
             {
-                System.Xml.XmlNode systemmodify = _config.SelectSingleNode("duos");
+                System.Xml.XmlNode duosNode = _config.SelectSingleNode("duos");
                 System.Xml.XmlNode moderateres = _config.CreateNode(System.Xml.XmlNodeType.Element, "moderateresolution", null);
                 System.Xml.XmlNode enabled = _config.CreateNode(System.Xml.XmlNodeType.Element, "enabled", null);
                 enabled.InnerText = moderateResolutionValue.ToString();
                 moderateres.AppendChild(enabled);
-                systemmodify.AppendChild(moderateres);
+                duosNode.AppendChild(moderateres);
             }
             else
             {
@@ -495,18 +495,18 @@ namespace DuOS_Configuration_Tool
                 // assignment of memory.Value from counting as a user change.
                 if (MW.intialloadingCheck == 1)
                 {
-                    txtAndMemory.Text = "   DuOS" + "\n(" + ((Double)(duos_mem + e.NewValue)).ToString() + " MB)";
-                    txtWinMemory.Text = " Windows" + "\n(" + ((Double)(win_mem - e.NewValue)).ToString() + " MB)";
+                    txtAndMemory.Text = "   DuOS" + "\n(" + (duos_mem + e.NewValue).ToString() + " MB)";
+                    txtWinMemory.Text = " Windows" + "\n(" + (win_mem - e.NewValue).ToString() + " MB)";
                 }
                 else
                 {
-                    txtAndMemory.Text = "   DuOS" + "\n(" + ((Double)(duos_mem + e.NewValue)).ToString() + " MB)";
-                    txtWinMemory.Text = " Windows" + "\n(" + ((Double)(win_mem - e.NewValue)).ToString() + " MB)";
+                    txtAndMemory.Text = "   DuOS" + "\n(" + (duos_mem + e.NewValue).ToString() + " MB)";
+                    txtWinMemory.Text = " Windows" + "\n(" + (win_mem - e.NewValue).ToString() + " MB)";
                     MW.btnSave.IsEnabled = true;
                     isSystemModify = true;
                     // memorysize is stored as base plus slider offset, the same total that
                     // loadValues reads back.
-                    memorysize = ((double)(duos_mem + e.NewValue)).ToString();
+                    memorysize = (duos_mem + e.NewValue).ToString();
                 }
             }
             catch
@@ -696,8 +696,7 @@ namespace DuOS_Configuration_Tool
                 MW.btnSave.IsEnabled = true;
                 // SelectedItem can be null if the selection is cleared, in which case ToString
                 // would throw.
-                object item = DPIDropDown.SelectedItem;
-                selecteddpi = item.ToString();
+                selecteddpi = DPIDropDown.SelectedItem.ToString();
             }
         }
         /**

@@ -79,15 +79,15 @@ namespace DuOS_Configuration_Tool
             }
             else
             {
-                XmlNode deviceNode = _config.SelectSingleNode("duos");
-                XmlNode androiNode = _config.CreateNode(XmlNodeType.Element, "androidlog", null);
+                XmlNode duosNode = _config.SelectSingleNode("duos");
+                XmlNode androidLogNode = _config.CreateNode(XmlNodeType.Element, "androidlog", null);
                 XmlNode serialstatus = _config.CreateNode(XmlNodeType.Element, "serialport", null);
 
                 serialstatus.InnerText = SerialPortChecked.ToString();
 
-                androiNode.AppendChild(serialstatus);
+                androidLogNode.AppendChild(serialstatus);
 
-                deviceNode.AppendChild(androiNode);
+                duosNode.AppendChild(androidLogNode);
             }
 
            

@@ -141,9 +141,9 @@ namespace DuOS_Configuration_Tool
                         directoryInfo.Attributes = FileAttributes.Hidden | FileAttributes.Directory;
                     }
                     // Update the UserProfile Path 
-                    string mHelpContent = File.ReadAllText(projectconfigFile).Replace("%USER_PROFILE%", path);
+                    string configText = File.ReadAllText(projectconfigFile).Replace("%USER_PROFILE%", path);
                     // The user copy is written as UTF-16 regardless of the template's encoding.
-                    File.WriteAllText(systemconfigFileName, mHelpContent, Encoding.Unicode);
+                    File.WriteAllText(systemconfigFileName, configText, Encoding.Unicode);
                 }
                 else
                 {   
@@ -206,11 +206,11 @@ namespace DuOS_Configuration_Tool
 
                     // SelectSingleNode returns the first match, so repeated sibling elements with
                     // the same name all resolve to the first one.
-                    XmlNode node1 = old_config_file.SelectSingleNode(path);
-                    if (node1 != null)
+                    XmlNode oldNode = old_config_file.SelectSingleNode(path);
+                    if (oldNode != null)
                     {
-                        XmlNode node2 = new_config_file.SelectSingleNode(path);
-                        node2.InnerText = node1.InnerText;
+                        XmlNode newNode = new_config_file.SelectSingleNode(path);
+                        newNode.InnerText = oldNode.InnerText;
                     }
                 }
             }
@@ -220,11 +220,11 @@ namespace DuOS_Configuration_Tool
                 // new empty slot.
                 if (node.NodeType == XmlNodeType.Element)
                 {
-                    XmlNode node1 = old_config_file.SelectSingleNode(path);
-                    if (node1 != null)
+                    XmlNode oldNode = old_config_file.SelectSingleNode(path);
+                    if (oldNode != null)
                     {
-                        XmlNode node2 = new_config_file.SelectSingleNode(path);
-                        node2.InnerText = node1.InnerText;
+                        XmlNode newNode = new_config_file.SelectSingleNode(path);
+                        newNode.InnerText = oldNode.InnerText;
                     }
                 }
             }

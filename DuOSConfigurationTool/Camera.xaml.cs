@@ -58,16 +58,16 @@ namespace DuOS_Configuration_Tool
            
             if (_config.SelectSingleNode("duos/swapcamera/enabled") == null)
             {
-                XmlNode setupNode = _config.SelectSingleNode("duos");
-                XmlNode rotateNode = _config.SelectSingleNode("duos/swapcamera") ?? _config.CreateNode(XmlNodeType.Element, "swapcamera", null);
-                XmlNode enabled1 = _config.CreateNode(XmlNodeType.Element, "enabled", null);
-                enabled1.InnerText = "1";
-                rotateNode.AppendChild(enabled1);
+                XmlNode duosNode = _config.SelectSingleNode("duos");
+                XmlNode swapCameraNode = _config.SelectSingleNode("duos/swapcamera") ?? _config.CreateNode(XmlNodeType.Element, "swapcamera", null);
+                XmlNode enabledNode = _config.CreateNode(XmlNodeType.Element, "enabled", null);
+                enabledNode.InnerText = "1";
+                swapCameraNode.AppendChild(enabledNode);
 
-                setupNode.AppendChild(rotateNode);
+                duosNode.AppendChild(swapCameraNode);
             }
-            XmlNode rotate = _config.SelectSingleNode("duos/swapcamera/enabled");
-                rotate.InnerText = "1";
+            XmlNode swapCameraEnabled = _config.SelectSingleNode("duos/swapcamera/enabled");
+                swapCameraEnabled.InnerText = "1";
 
             if (MW.intialloadingCheck == 0)
             {

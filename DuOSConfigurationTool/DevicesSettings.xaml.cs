@@ -11,8 +11,8 @@ namespace DuOS_Configuration_Tool
 
     public partial class DevicesSettings : UserControl
     {
-        private Camera cs;
-        private GamepadWindow gmpds;
+        private Camera camera;
+        private GamepadWindow gamepad;
         private HwGPS gps;
         private SerialComPort serialport;
         
@@ -25,8 +25,8 @@ namespace DuOS_Configuration_Tool
         public DevicesSettings(MainWindow mainWindow)
         {
             InitializeComponent();
-            cs = new Camera(mainWindow);
-            gmpds = new GamepadWindow(mainWindow);
+            camera = new Camera(mainWindow);
+            gamepad = new GamepadWindow(mainWindow);
             gps = new HwGPS(mainWindow);
             serialport = new SerialComPort(mainWindow);
             // Cross-wires serial port and GPS so each side can rebuild its port list when the
@@ -39,8 +39,8 @@ namespace DuOS_Configuration_Tool
 
         public void loadValues(XmlDocument doc)
         {
-            cs.loadValues(doc);
-            gmpds.loadValues(doc);
+            camera.loadValues(doc);
+            gamepad.loadValues(doc);
             gps.loadValues(doc);
             serialport.loadValues(doc);
         }
@@ -54,7 +54,7 @@ namespace DuOS_Configuration_Tool
         /// </summary>
         public void updateChanges()
         {
-            gmpds.updateChanges();
+            gamepad.updateChanges();
             gps.updateChanges();
             serialport.updateChanges();
         }
@@ -75,19 +75,19 @@ namespace DuOS_Configuration_Tool
                 case "Camera":
                     // The Contains guard makes reselecting the tab already shown a no-op, so the
                     // same control is never added to Children twice.
-                    if (!grddevicessettings.Children.Contains(cs))
+                    if (!grddevicessettings.Children.Contains(camera))
                     {
-                        grddevicessettings.Children.Add(cs);
-                        grddevicessettings.Children.Remove(gmpds);
+                        grddevicessettings.Children.Add(camera);
+                        grddevicessettings.Children.Remove(gamepad);
                         grddevicessettings.Children.Remove(gps);
                         grddevicessettings.Children.Remove(serialport);
                     }
                     break;
                 case "Gamepad":
-                    if (!grddevicessettings.Children.Contains(gmpds))
+                    if (!grddevicessettings.Children.Contains(gamepad))
                     {
-                        grddevicessettings.Children.Add(gmpds);
-                        grddevicessettings.Children.Remove(cs);
+                        grddevicessettings.Children.Add(gamepad);
+                        grddevicessettings.Children.Remove(camera);
                         grddevicessettings.Children.Remove(gps);
                         grddevicessettings.Children.Remove(serialport);
                     }
@@ -97,9 +97,9 @@ namespace DuOS_Configuration_Tool
                     {
                         gps.GPSgroupBox.Height = 120;
                         grddevicessettings.Children.Add(gps);
-                        grddevicessettings.Children.Remove(cs);
+                        grddevicessettings.Children.Remove(camera);
                         grddevicessettings.Children.Remove(serialport);
-                        grddevicessettings.Children.Remove(gmpds);
+                        grddevicessettings.Children.Remove(gamepad);
                     }
     
                     break;
@@ -107,9 +107,9 @@ namespace DuOS_Configuration_Tool
                     if (!grddevicessettings.Children.Contains(serialport))
                     {
                         grddevicessettings.Children.Add(serialport);
-                        grddevicessettings.Children.Remove(cs);
+                        grddevicessettings.Children.Remove(camera);
                         grddevicessettings.Children.Remove(gps);
-                        grddevicessettings.Children.Remove(gmpds);
+                        grddevicessettings.Children.Remove(gamepad);
                     }
                     break;
 

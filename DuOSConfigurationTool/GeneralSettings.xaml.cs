@@ -475,10 +475,10 @@ namespace DuOS_Configuration_Tool
 
         private void Document_full_path(object sender, MouseEventArgs e)
         {
-            XmlNode pictPath = _config.SelectSingleNode(MainWindow.DocumentFolderPath);
-            if (!string.IsNullOrEmpty(pictPath.InnerText))
+            XmlNode documentPath = _config.SelectSingleNode(MainWindow.DocumentFolderPath);
+            if (!string.IsNullOrEmpty(documentPath.InnerText))
             {
-                txtDocument.Text = pictPath.InnerText;
+                txtDocument.Text = documentPath.InnerText;
             }
             if (txtDocument.Text.Length > 42)
             {

@@ -31,7 +31,7 @@ namespace DuOS_Configuration_Tool
         /// </summary>
         public void loadValues(XmlDocument doc)
         {
-            int comPortsItems = 0;
+            int index = 0;
             _config = doc;
 
             LoadPortConfiguration();
@@ -87,20 +87,20 @@ namespace DuOS_Configuration_Tool
                                 if (_config.SelectSingleNode("duos/devices/hwgps/bps") != null)
                                 {
                                     XmlNode BpsNode = _config.SelectSingleNode("duos/devices/hwgps/bps");
-                                    // comPortsItems is reused as the index for every lookup below,
+                                    // index is reused for every lookup below,
                                     // so each loop must reset it to zero before use.
-                                    for (comPortsItems = 0; comPortsItems < BPSList.Items.Count; comPortsItems++)
+                                    for (index = 0; index < BPSList.Items.Count; index++)
                                     {
-                                        if (BPSList.Items[comPortsItems].ToString() == BpsNode.InnerText)
+                                        if (BPSList.Items[index].ToString() == BpsNode.InnerText)
                                         {
-                                            BPSList.SelectedIndex = comPortsItems;
+                                            BPSList.SelectedIndex = index;
                                             break;
                                         }
                                     }
                                     // The loop counter reaches Items.Count only when no item
                                     // matched, so an unknown stored rate is rewritten to "4800" in
                                     // the document; the combo box selection is left untouched.
-                                    if (comPortsItems == BPSList.Items.Count)
+                                    if (index == BPSList.Items.Count)
                                     {
                                         BpsNode.InnerText = "4800";
                                     }
@@ -108,15 +108,15 @@ namespace DuOS_Configuration_Tool
                                 if (_config.SelectSingleNode("duos/devices/hwgps/databits") != null)
                                 {
                                     XmlNode dataBits = _config.SelectSingleNode("duos/devices/hwgps/databits");
-                                    for (comPortsItems = 0; comPortsItems < DataBitList.Items.Count; comPortsItems++)
+                                    for (index = 0; index < DataBitList.Items.Count; index++)
                                     {
-                                        if (DataBitList.Items[comPortsItems].ToString() == dataBits.InnerText)
+                                        if (DataBitList.Items[index].ToString() == dataBits.InnerText)
                                         {
-                                            DataBitList.SelectedIndex = comPortsItems;
+                                            DataBitList.SelectedIndex = index;
                                             break;
                                         }
                                     }
-                                    if (comPortsItems == DataBitList.Items.Count)
+                                    if (index == DataBitList.Items.Count)
                                     {
                                         dataBits.InnerText = "8";
                                     }
@@ -153,15 +153,15 @@ namespace DuOS_Configuration_Tool
                                 if (_config.SelectSingleNode("duos/devices/hwgps/stopbits") != null)
                                 {
                                     XmlNode StopBit = _config.SelectSingleNode("duos/devices/hwgps/stopbits");
-                                    for (comPortsItems = 0; comPortsItems < StopBitList.Items.Count; comPortsItems++)
+                                    for (index = 0; index < StopBitList.Items.Count; index++)
                                     {
-                                        if (StopBitList.Items[comPortsItems].ToString() == StopBit.InnerText)
+                                        if (StopBitList.Items[index].ToString() == StopBit.InnerText)
                                         {
-                                            StopBitList.SelectedIndex = comPortsItems;
+                                            StopBitList.SelectedIndex = index;
                                             break;
                                         }
                                     }
-                                    if (comPortsItems == StopBitList.Items.Count)
+                                    if (index == StopBitList.Items.Count)
                                     {
                                         StopBit.InnerText = "1";
                                     }
@@ -170,11 +170,11 @@ namespace DuOS_Configuration_Tool
                             XmlNode HwGPSComPort = _config.SelectSingleNode(MainWindow.HwGPSComPort);
                             if (HwGPSComPort != null)
                             {
-                                for (comPortsItems = 0; comPortsItems < COMPortList.Items.Count; comPortsItems++)
+                                for (index = 0; index < COMPortList.Items.Count; index++)
                                 {
-                                    if (COMPortList.Items[comPortsItems].ToString() == HwGPSComPort.InnerText)
+                                    if (COMPortList.Items[index].ToString() == HwGPSComPort.InnerText)
                                     {
-                                        COMPortList.SelectedIndex = comPortsItems;
+                                        COMPortList.SelectedIndex = index;
                                         break;
                                     }
                                 }
@@ -292,10 +292,10 @@ namespace DuOS_Configuration_Tool
                         }
                         else if (HwGPSComPort == null)
                         {
-                            XmlNode devicesNode = _config.SelectSingleNode("duos/devices/hwgps", null);
+                            XmlNode hwgpsNode = _config.SelectSingleNode("duos/devices/hwgps", null);
                             XmlNode tempNode = _config.CreateNode(XmlNodeType.Element, "comport", null);
                             tempNode.InnerText = selectedCOMPort.ToString();
-                            devicesNode.AppendChild(tempNode);
+                            hwgpsNode.AppendChild(tempNode);
                         }
                     }
                     // Serial parameters are written only when a comport node exists, i.e. a real
@@ -324,10 +324,10 @@ namespace DuOS_Configuration_Tool
                        }
                        else
                        {
-                           XmlNode devicesNode = _config.SelectSingleNode("duos/devices/hwgps", null);
+                           XmlNode hwgpsNode = _config.SelectSingleNode("duos/devices/hwgps", null);
                            XmlNode tempNode = _config.CreateNode(XmlNodeType.Element, "autobaudrate", null);
                            tempNode.InnerText = "on"; ;
-                           devicesNode.AppendChild(tempNode);
+                           hwgpsNode.AppendChild(tempNode);
                        }
                       removeConfigurationNodes();
                 	}      
@@ -383,10 +383,10 @@ namespace DuOS_Configuration_Tool
             }
             else
             {
-                XmlNode devicesNode = _config.SelectSingleNode("duos/devices/hwgps", null);
+                XmlNode hwgpsNode = _config.SelectSingleNode("duos/devices/hwgps", null);
                 XmlNode tempNode = _config.CreateNode(XmlNodeType.Element, "bps", null);
                 tempNode.InnerText = selectedBPSItem.ToString();
-                devicesNode.AppendChild(tempNode); 
+                hwgpsNode.AppendChild(tempNode); 
             }
 
             var selectedDataBitsItem = DataBitList.SelectedItem;
@@ -397,10 +397,10 @@ namespace DuOS_Configuration_Tool
             }
             else
             {
-                XmlNode devicesNode = _config.SelectSingleNode("duos/devices/hwgps", null);
+                XmlNode hwgpsNode = _config.SelectSingleNode("duos/devices/hwgps", null);
                 XmlNode tempNode = _config.CreateNode(XmlNodeType.Element, "databits", null);
                 tempNode.InnerText = selectedDataBitsItem.ToString();
-                devicesNode.AppendChild(tempNode);
+                hwgpsNode.AppendChild(tempNode);
             }
 
             var selectedParityItem = ParityList.SelectedItem;
@@ -433,7 +433,7 @@ namespace DuOS_Configuration_Tool
             }
             else
             {
-                XmlNode devicesNode = _config.SelectSingleNode("duos/devices/hwgps", null);
+                XmlNode hwgpsNode = _config.SelectSingleNode("duos/devices/hwgps", null);
                 XmlNode tempNode = _config.CreateNode(XmlNodeType.Element, "parity", null);
                 if (selectedParityItem.ToString() == "None")
                 {
@@ -455,7 +455,7 @@ namespace DuOS_Configuration_Tool
                 {
                     tempNode.InnerText = "4";
                 }
-                devicesNode.AppendChild(tempNode);
+                hwgpsNode.AppendChild(tempNode);
             }
 
             var selectedStopBitItem = StopBitList.SelectedItem;
@@ -466,10 +466,10 @@ namespace DuOS_Configuration_Tool
             }
             else
             {
-                XmlNode devicesNode = _config.SelectSingleNode("duos/devices/hwgps", null);
+                XmlNode hwgpsNode = _config.SelectSingleNode("duos/devices/hwgps", null);
                 XmlNode tempNode = _config.CreateNode(XmlNodeType.Element, "stopbits", null);
                 tempNode.InnerText = selectedStopBitItem.ToString();
-                devicesNode.AppendChild(tempNode);
+                hwgpsNode.AppendChild(tempNode);
             }
         }
 
@@ -554,15 +554,15 @@ namespace DuOS_Configuration_Tool
             XmlNode serialComPort = _config.SelectSingleNode(MainWindow.SerialComPort);
 
             COMPortList.Items.Add((string)MW.Resources["select"]);
-            string[] tempPorts = SerialPort.GetPortNames();
-            foreach (string tempSerialPorts in tempPorts)
+            string[] portNames = SerialPort.GetPortNames();
+            foreach (string portName in portNames)
             {
-                if (serialComPort != null && tempSerialPorts == serialComPort.InnerText.ToString())
+                if (serialComPort != null && portName == serialComPort.InnerText.ToString())
                 { 
                 }
                 else
                 {
-                    COMPortList.Items.Add(tempSerialPorts);
+                    COMPortList.Items.Add(portName);
                 }
             }
 
@@ -723,15 +723,15 @@ namespace DuOS_Configuration_Tool
         {
             COMPortList.Items.Clear();
             COMPortList.Items.Add((string)MW.Resources["select"]);
-            string[] tempPorts = SerialPort.GetPortNames();
-            foreach (string tempSerialPorts in tempPorts)
+            string[] portNames = SerialPort.GetPortNames();
+            foreach (string portName in portNames)
             {
-                if (!(String.IsNullOrEmpty(MainWindow.serialPort)) && tempSerialPorts == MainWindow.serialPort)
+                if (!(String.IsNullOrEmpty(MainWindow.serialPort)) && portName == MainWindow.serialPort)
                 {
                 }
                 else
                 {
-                    COMPortList.Items.Add(tempSerialPorts);
+                    COMPortList.Items.Add(portName);
                 }
             }
             COMPortList.SelectedItem = (string)MW.Resources["select"];
@@ -749,14 +749,14 @@ namespace DuOS_Configuration_Tool
             check = 0;
             try
             {
-                string temp;
+                string selectedPort;
                 if (COMPortList.SelectedItem == null)
                 {
-                    temp = (string)MW.Resources["select"];
+                    selectedPort = (string)MW.Resources["select"];
                 }
                 else
                 {
-                    temp = COMPortList.SelectedItem.ToString();
+                    selectedPort = COMPortList.SelectedItem.ToString();
                 }
 
                 if (COMPortList.Items != null)
@@ -764,7 +764,7 @@ namespace DuOS_Configuration_Tool
                     reload_comportlist();
                     if (COMPortList.Items.Count > 1)
                     {
-                        COMPortList.SelectedItem = temp;
+                        COMPortList.SelectedItem = selectedPort;
                     }
                 }
             }

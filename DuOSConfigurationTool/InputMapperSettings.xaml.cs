@@ -53,9 +53,9 @@ namespace DuOS_Configuration_Tool
             Ubus mUbus;
             // Only the first process named exactly "DuOS" is used, and the method returns after
             // it; with none found, or no answer from it, the message below is shown.
-            foreach (Process pList in Process.GetProcesses()) 
+            foreach (Process process in Process.GetProcesses()) 
             { 
-                if (pList.ProcessName.Equals("DuOS"))
+                if (process.ProcessName.Equals("DuOS"))
                 { 
                     mUbus = new Ubus();
                     mUbus.connect();
@@ -79,7 +79,7 @@ namespace DuOS_Configuration_Tool
                         break;
                     }
 
-                    IntPtr handle = pList.MainWindowHandle;
+                    IntPtr handle = process.MainWindowHandle;
                     SetForegroundWindow(handle);
                     // SW_RESTORE un-minimizes the emulator window; bringing it forward alone would
                     // leave a minimized window hidden.

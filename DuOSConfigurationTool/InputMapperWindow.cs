@@ -180,9 +180,9 @@ namespace DuOS_Configuration_Tool
             // throws, the file keeps only the lines written so far. If the .DuOS folder is
             // missing, File.Create throws DirectoryNotFoundException.
             using (File.Create(filename)) { };
-            foreach (string x in str_readed)
+            foreach (string line in str_readed)
             {
-                File.AppendAllText(filename, x + Environment.NewLine);
+                File.AppendAllText(filename, line + Environment.NewLine);
             }
         }
 
@@ -203,11 +203,11 @@ namespace DuOS_Configuration_Tool
             // both sections and every gesture. Only one line goes: the text of the last match,
             // removed at its first occurrence. When nothing matches, the list is unchanged, but
             // the file is still rewritten.
-            foreach (string x in str_readed)
+            foreach (string line in str_readed)
             {
-                if (x.Split(':').Length >= 2 && x.Split(':')[1] == str)
+                if (line.Split(':').Length >= 2 && line.Split(':')[1] == str)
                 {
-                    index = str_readed.IndexOf(x);
+                    index = str_readed.IndexOf(line);
                 }
             }
             if (index != -1)
@@ -216,9 +216,9 @@ namespace DuOS_Configuration_Tool
             }
 
             using (File.Create(filename)) { };
-            foreach (string x in str_readed)
+            foreach (string line in str_readed)
             {
-                File.AppendAllText(filename, x + Environment.NewLine);
+                File.AppendAllText(filename, line + Environment.NewLine);
             }
         }
         /// <summary>

@@ -203,9 +203,9 @@ namespace DuOS_Configuration_Tool
             String userPath = System.Environment.GetEnvironmentVariable("USERPROFILE");
             string[] names = userPath.Split(new char[] { '\\' });
 
-            string temp = names[names.Length - 1];
+            string userName = names[names.Length - 1];
 
-            string xmlFilePath = drive + @"\Users\" + temp + @"\.DuOS";
+            string xmlFilePath = drive + @"\Users\" + userName + @"\.DuOS";
 
             return xmlFilePath;
         }
@@ -351,12 +351,11 @@ namespace DuOS_Configuration_Tool
         {
             if(colIndex == 2 || colIndex == 3)
             {
-                // IsTextAllowed returns true when the input holds a non-digit, which marks the
-                // input handled and drops it.
-                e.Handled = IsTextAllowed(e.Text);
+                // Input that holds a non-digit is marked handled and dropped.
+                e.Handled = HasNonDigit(e.Text);
             }            
         }
-        private static bool IsTextAllowed(string text)
+        private static bool HasNonDigit(string text)
         {
             Regex rePattern = new Regex("[^0-9]");
             return rePattern.IsMatch(text);

@@ -57,20 +57,20 @@ namespace DuOS_Configuration_Tool
 
             }
             {
-                XmlNode node1 = doc.SelectSingleNode(MainWindow.SerialPortStatus);
+                XmlNode statusNode = doc.SelectSingleNode(MainWindow.SerialPortStatus);
                 {
                     {
-                        if (node1 != null)
+                        if (statusNode != null)
                         {
                             // Only "off" and "on" are recognised. Any other status text leaves the
                             // checkbox and list untouched.
-                            if (node1.InnerText == "off")
+                            if (statusNode.InnerText == "off")
                             {
                                 serialport.IsChecked = false;
                                 SerialPortList.Visibility = Visibility.Hidden;
 
                             }
-                            else if (node1.InnerText == "on")
+                            else if (statusNode.InnerText == "on")
                             {
                                 serialport.IsChecked = true;
                                 SerialPortList.Visibility = Visibility.Visible;
@@ -116,12 +116,12 @@ namespace DuOS_Configuration_Tool
             // stored.
             if (serialport.IsChecked == true)
             {
-                XmlNode node1 = _config.SelectSingleNode(MainWindow.SerialPortStatus);
+                XmlNode statusNode = _config.SelectSingleNode(MainWindow.SerialPortStatus);
 
                 // serialportstatus is set only by the checkbox handler, so it holds the value of
                 // the last toggle.
-                if (node1 != null)
-                    node1.InnerText = serialportstatus;
+                if (statusNode != null)
+                    statusNode.InnerText = serialportstatus;
                 else
                 {
                     // duos/devices must already exist; it is not created here.
@@ -146,18 +146,18 @@ namespace DuOS_Configuration_Tool
                 }
                 else if (SerialPortList.SelectedIndex > 0)
                 {
-                    object sender2 = SerialPortList.SelectedItem;
+                    object selectedPort = SerialPortList.SelectedItem;
                     XmlNode node = _config.SelectSingleNode(MainWindow.SerialComPort);
                     if (node != null)
                     {
-                        node.InnerText = sender2.ToString();
+                        node.InnerText = selectedPort.ToString();
                      }
                     else if (node == null)
                     {
                         XmlNode serialPNode = _config.SelectSingleNode("duos/devices/serialport");
                         XmlNode serialCNode = _config.CreateNode(XmlNodeType.Element, "serialcomport", null);
 
-                        serialCNode.InnerText = sender2.ToString();
+                        serialCNode.InnerText = selectedPort.ToString();
 
                         serialPNode.AppendChild(serialCNode);
                     }
@@ -267,16 +267,16 @@ namespace DuOS_Configuration_Tool
             // Any exception is swallowed, so check is always set back to 1 afterwards.
             try
             {
-                string Comportstatus;
+                string selectedPort;
                 if (SerialPortList.SelectedItem == null)
-                    Comportstatus = (string)MW.Resources["select"];
+                    selectedPort = (string)MW.Resources["select"];
                 else
-                    Comportstatus = SerialPortList.SelectedItem.ToString();
+                    selectedPort = SerialPortList.SelectedItem.ToString();
                 if (SerialPortList.Items != null)
                 {
                     reload_serialportlist();
                     if (SerialPortList.Items.Count > 1)
-                        SerialPortList.SelectedItem = Comportstatus;
+                        SerialPortList.SelectedItem = selectedPort;
                 }
 
 

@@ -26,10 +26,10 @@ namespace DuOS_Configuration_Tool
             public bool isDuOSRunning()
             {
                 bool running = false;
-                Process[] pname = Process.GetProcesses();
-                foreach (Process x in pname)
+                Process[] processes = Process.GetProcesses();
+                foreach (Process process in processes)
                 {
-                    if (x.ProcessName.Equals("DuOS"))
+                    if (process.ProcessName.Equals("DuOS"))
                         running = true;
                 }
                 return running;
@@ -55,15 +55,15 @@ namespace DuOS_Configuration_Tool
                 else
                     txtModel.IsReadOnly = false;
 
-                XmlNode node = _config.SelectSingleNode(MainWindow.PropertiesImei);
-                if (node != null)
+                XmlNode imeiNode = _config.SelectSingleNode(MainWindow.PropertiesImei);
+                if (imeiNode != null)
                 {
-                    txtImei.Text = node.InnerText;
+                    txtImei.Text = imeiNode.InnerText;
                 }
-                XmlNode node1 = _config.SelectSingleNode(MainWindow.PropertiesModel);
-                if (node1 != null)
+                XmlNode modelNode = _config.SelectSingleNode(MainWindow.PropertiesModel);
+                if (modelNode != null)
                 {
-                    txtModel.Text = node1.InnerText;
+                    txtModel.Text = modelNode.InnerText;
                 }
 
              
@@ -89,7 +89,7 @@ namespace DuOS_Configuration_Tool
 
             public void updateChanges()
             {
-                XmlNode node;
+                XmlNode imeiNode;
                 byte[] buff = new byte[1024];
                 int offset = 0;
                 String inputValue;
@@ -133,16 +133,16 @@ namespace DuOS_Configuration_Tool
 
                 // Missing nodes are not created here, so a config without them keeps no IMEI or
                 // model.
-                node = _config.SelectSingleNode(MainWindow.PropertiesImei);
-                if (node != null)
+                imeiNode = _config.SelectSingleNode(MainWindow.PropertiesImei);
+                if (imeiNode != null)
                 {
-                    node.InnerText = txtImei.Text;
+                    imeiNode.InnerText = txtImei.Text;
                 }
 
-                XmlNode node1 = _config.SelectSingleNode(MainWindow.PropertiesModel);
-                if (node1 != null)
+                XmlNode modelNode = _config.SelectSingleNode(MainWindow.PropertiesModel);
+                if (modelNode != null)
                 {
-                    node1.InnerText = txtModel.Text;
+                    modelNode.InnerText = txtModel.Text;
                 }
 
                 _config.Save(MW.getXmlFilePath() + "\\config.xml");
