@@ -273,13 +273,12 @@ namespace SysEvent
                 Int32 cmd = 0;
                 try
                 {
-                    // Any read failure or disconnect ends the session and drops this writer.
+                    // Any read failure or disconnect ends the session.
                     cmd = br.ReadInt32();
                 }
                 catch
                 {
                     Console.WriteLine("client disconnected from the server or Socket error\n");
-                    lock (clientlist) clientlist.Remove(bw);
                     break;
                 }
 
@@ -311,7 +310,6 @@ namespace SysEvent
                 else if (cmd == CMD_QUIT)
                 {
                     Console.WriteLine("quit thread\n");
-                    lock (clientlist) clientlist.Remove(bw);
                     break;
                 }
                 else
@@ -319,8 +317,8 @@ namespace SysEvent
                     Console.WriteLine("read invalid cmd  " + cmd+" \n");
                 }
             }
-            // Quitting or leaving undoes the session's outstanding starts, so the watchers and
-            // timer stop with the last client.
+            // Quitting or leaving undoes the session's outstanding starts, dropping this writer's
+            // copies from the list, so the watchers and timer stop with the last client.
             lock (clientlist)
             {
                 for (; starts > 0; starts--)
