@@ -143,7 +143,8 @@ namespace libSysEvent
             Length += 2;
             // Length is 16 header + 2 command + the path's UTF-8 bytes + terminator, for example
             // 16 + 2 + 4 + 1 = 23 for "test".
-            Length += (UInt16)(Encoding.UTF8.GetByteCount(path) + 1);
+            byte[] pathBytes = Encoding.UTF8.GetBytes(path);
+            Length += (UInt16)(pathBytes.Length + 1);
 
             try
             {
@@ -156,7 +157,7 @@ namespace libSysEvent
 
                 bwriter.Write(ControlCmds.REGISTER_OBJECT_PATH);
 
-                bwriter.Write(Encoding.UTF8.GetBytes(path));
+                bwriter.Write(pathBytes);
                 bwriter.Write((byte)0);
                 bwriter.Flush();
                 KeyValuePair<UbusMethodHandler, int> pair = new KeyValuePair<UbusMethodHandler, int>(handler, cookie);
@@ -185,7 +186,8 @@ namespace libSysEvent
             UInt32 reserved = 0;
             UInt16 length = MessageHdr.SIZE;
             length += 2;
-            length += (UInt16)(Encoding.UTF8.GetByteCount(path) + 1);
+            byte[] pathBytes = Encoding.UTF8.GetBytes(path);
+            length += (UInt16)(pathBytes.Length + 1);
             try
             {
                 bwriter.Write(MessageType.CONTROL);
@@ -194,7 +196,7 @@ namespace libSysEvent
                 bwriter.Write(peerid);
                 bwriter.Write(reserved);
                 bwriter.Write(ControlCmds.UNREGISTER_OBJECT_PATH);
-                bwriter.Write(Encoding.UTF8.GetBytes(path));
+                bwriter.Write(pathBytes);
                 bwriter.Write((byte)0);
                 bwriter.Flush();
                 // The map entry is removed only after the unregister message is flushed; if the
