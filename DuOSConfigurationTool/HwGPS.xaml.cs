@@ -44,13 +44,7 @@ namespace DuOS_Configuration_Tool
                 {
                     GPS.IsChecked = false;
                     COMPortList.SelectedIndex = 0;
-                    GPSgroupBox.Height = 80;
-                    COMPortList.Visibility = Visibility.Hidden;
-                    textBlockCOM.Visibility = Visibility.Hidden;
-                    autoBtn.Visibility = Visibility.Hidden;
-                    manualBtn.Visibility = Visibility.Hidden;
-                    AutoBaud.Visibility = Visibility.Hidden;
-                    HideConfiguration();
+                    HideGPSSettings();
                 }
                 else if (HwGPSStatus.InnerText == "on")
                 {
@@ -199,13 +193,7 @@ namespace DuOS_Configuration_Tool
             }
             else
             {
-                GPSgroupBox.Height = 80;
-                COMPortList.Visibility = Visibility.Hidden;
-                textBlockCOM.Visibility = Visibility.Hidden;
-                autoBtn.Visibility = Visibility.Hidden;
-                manualBtn.Visibility = Visibility.Hidden;
-                AutoBaud.Visibility = Visibility.Hidden;
-                HideConfiguration();
+                HideGPSSettings();
             }
             // The configuration is saved at the end of every load, which persists the fallback
             // values written above for unmatched bps, data bits and stop bits.
@@ -490,14 +478,8 @@ namespace DuOS_Configuration_Tool
             else if ((bool)!GPS.IsChecked)
             {
                 gpsstatus = "off";
-                GPSgroupBox.Height = 80;
                 MW.btnSave.IsEnabled = true;
-                COMPortList.Visibility = Visibility.Hidden;
-                textBlockCOM.Visibility = Visibility.Hidden;
-                AutoBaud.Visibility = Visibility.Hidden;
-                autoBtn.Visibility = Visibility.Hidden;
-                manualBtn.Visibility = Visibility.Hidden;
-                HideConfiguration();
+                HideGPSSettings();
                 MainWindow.hwGPSPort = "";
             }
             
@@ -596,6 +578,17 @@ namespace DuOS_Configuration_Tool
             StopBitList.Items.Add("1");
             StopBitList.Items.Add("1.5");
             StopBitList.Items.Add("2");
+        }
+
+        private void HideGPSSettings()
+        {
+            GPSgroupBox.Height = 80;
+            COMPortList.Visibility = Visibility.Hidden;
+            textBlockCOM.Visibility = Visibility.Hidden;
+            autoBtn.Visibility = Visibility.Hidden;
+            manualBtn.Visibility = Visibility.Hidden;
+            AutoBaud.Visibility = Visibility.Hidden;
+            HideConfiguration();
         }
 
         private void HideConfiguration()
