@@ -163,8 +163,8 @@ namespace DuOS_Configuration_Tool
             // window expects, so that saving and the rules window find it.
             if (port_forwarding == null)
             {
-                System.Xml.XmlNode portforwarding = doc.SelectSingleNode(MainWindow.PortForward) ?? doc.SelectSingleNode("duos").AppendChild(doc.CreateElement("portforwarding"));
-                port_forwarding = portforwarding.PrependChild(doc.CreateElement("enabled"));
+                System.Xml.XmlNode portForwardNode = doc.SelectSingleNode(MainWindow.PortForward) ?? doc.SelectSingleNode("duos").AppendChild(doc.CreateElement("portforwarding"));
+                port_forwarding = portForwardNode.PrependChild(doc.CreateElement("enabled"));
                 port_forwarding.InnerText = "0";
             }
             PortForwarding.IsChecked = (int.Parse(port_forwarding.InnerText) != 0);

@@ -205,7 +205,8 @@ namespace DuOS_Configuration_Tool
             // the file is still rewritten.
             foreach (string line in str_readed)
             {
-                if (line.Split(':').Length >= 2 && line.Split(':')[1] == str)
+                string[] fields = line.Split(':');
+                if (fields.Length >= 2 && fields[1] == str)
                 {
                     index = str_readed.IndexOf(line);
                 }

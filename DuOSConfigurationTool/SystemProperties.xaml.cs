@@ -50,10 +50,7 @@ namespace DuOS_Configuration_Tool
             {
                 _config = doc;
                 // Checked at each load: the model box is writable only if DuOS is running then.
-                if (!isDuOSRunning())
-                    txtModel.IsReadOnly = true;
-                else
-                    txtModel.IsReadOnly = false;
+                txtModel.IsReadOnly = !isDuOSRunning();
 
                 XmlNode imeiNode = _config.SelectSingleNode(MainWindow.PropertiesImei);
                 if (imeiNode != null)
