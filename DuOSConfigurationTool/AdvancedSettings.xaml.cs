@@ -129,8 +129,8 @@ namespace DuOS_Configuration_Tool
                 // going negative.
                 uint win_val = (MW.ram_size - uint.Parse(node.InnerText));
                 txtWinMemory.Text = " Windows" + "\n(" + win_val.ToString() + " MB)";
-                txtAndMemory.Text = "   DuOS" + "\n(" + node.InnerText.ToString() + " MB)";
-                memorysize = node.InnerText.ToString();
+                txtAndMemory.Text = "   DuOS" + "\n(" + node.InnerText + " MB)";
+                memorysize = node.InnerText;
                 // The stored size is the total DuOS memory, but the slider holds only the offset
                 // above the base, so the base is subtracted. For example, a stored 1000 with an
                 // 800 base puts the slider at 200.

@@ -82,9 +82,9 @@ namespace DuOS_Configuration_Tool
             XmlNode musicpath = doc.SelectSingleNode(MainWindow.MusicFolderPath);
             // A stored path that no longer exists on disk is cleared in the document, and the box
             // shows the "select" placeholder.
-            if (Directory.Exists(musicpath.InnerText.ToString()))
+            if (Directory.Exists(musicpath.InnerText))
             {
-                txtMusic.Text = musicpath.InnerText.ToString();
+                txtMusic.Text = musicpath.InnerText;
             }
             else
             {
@@ -94,9 +94,9 @@ namespace DuOS_Configuration_Tool
 
             //Picture Path
             XmlNode picturepath = doc.SelectSingleNode(MainWindow.PictureFolderPath);
-            if (Directory.Exists(picturepath.InnerText.ToString()))
+            if (Directory.Exists(picturepath.InnerText))
             {
-                txtPicture.Text = picturepath.InnerText.ToString();
+                txtPicture.Text = picturepath.InnerText;
             }
             else
             {
@@ -106,9 +106,9 @@ namespace DuOS_Configuration_Tool
 
             //Vedio Path
             XmlNode videopath = doc.SelectSingleNode(MainWindow.VideoFolderPath);
-            if (Directory.Exists(videopath.InnerText.ToString()))
+            if (Directory.Exists(videopath.InnerText))
             {
-                txtVideo.Text = videopath.InnerText.ToString();
+                txtVideo.Text = videopath.InnerText;
             }
             else
             {
@@ -118,9 +118,9 @@ namespace DuOS_Configuration_Tool
 
             //Document Path
             XmlNode documentpath = doc.SelectSingleNode(MainWindow.DocumentFolderPath);
-            if (Directory.Exists(documentpath.InnerText.ToString()))
+            if (Directory.Exists(documentpath.InnerText))
             {
-                txtDocument.Text = documentpath.InnerText.ToString();
+                txtDocument.Text = documentpath.InnerText;
             }
             else
             {
@@ -140,34 +140,34 @@ namespace DuOS_Configuration_Tool
             XmlNode videofoldername = _config.SelectSingleNode(MainWindow.VideoFoldername);
             XmlNode documentfoldername = _config.SelectSingleNode(MainWindow.DocumentFolderName);
 
-            string foldernames = "" + musicfoldername.InnerText.ToString() + "," + picturefoldername.InnerText.ToString() + "," + videofoldername.InnerText.ToString()
-                                    + "," + documentfoldername.InnerText.ToString() + ","+"tmp";
+            string foldernames = musicfoldername.InnerText + "," + picturefoldername.InnerText + "," + videofoldername.InnerText
+                                    + "," + documentfoldername.InnerText + ","+"tmp";
 
             XmlNode fnameNode = _config.SelectSingleNode(MainWindow.FolderNames);
-            fnameNode.InnerText = foldernames.ToString();
+            fnameNode.InnerText = foldernames;
 
 
             // A box still showing the placeholder leaves its path node unchanged; loadValues or
             // the browse handlers have already written that node.
-            if (!txtMusic.Text.ToString().Equals(MainWindow.DefaultString))
+            if (!txtMusic.Text.Equals(MainWindow.DefaultString))
             {
                 XmlNode musicpath = _config.SelectSingleNode(MainWindow.MusicFolderPath);
-                musicpath.InnerText = txtMusic.Text.ToString();
+                musicpath.InnerText = txtMusic.Text;
             }
-            if (!txtPicture.Text.ToString().Equals(MainWindow.DefaultString))
+            if (!txtPicture.Text.Equals(MainWindow.DefaultString))
             {
                 XmlNode picturepath = _config.SelectSingleNode(MainWindow.PictureFolderPath);
-                picturepath.InnerText = txtPicture.Text.ToString();
+                picturepath.InnerText = txtPicture.Text;
             }
-            if (!txtVideo.Text.ToString().Equals(MainWindow.DefaultString))
+            if (!txtVideo.Text.Equals(MainWindow.DefaultString))
             {
                 XmlNode videopath = _config.SelectSingleNode(MainWindow.VideoFolderPath);
-                videopath.InnerText = txtVideo.Text.ToString();
+                videopath.InnerText = txtVideo.Text;
             }
-            if (!txtDocument.Text.ToString().Equals(MainWindow.DefaultString))
+            if (!txtDocument.Text.Equals(MainWindow.DefaultString))
             {
                 XmlNode documentpath = _config.SelectSingleNode(MainWindow.DocumentFolderPath);
-                documentpath.InnerText = txtDocument.Text.ToString();
+                documentpath.InnerText = txtDocument.Text;
             }
 
            

@@ -314,7 +314,7 @@ namespace DuOS_Configuration_Tool
                        {
                            XmlNode hwgpsNode = _config.SelectSingleNode("duos/devices/hwgps", null);
                            XmlNode tempNode = _config.CreateNode(XmlNodeType.Element, "autobaudrate", null);
-                           tempNode.InnerText = "on"; ;
+                           tempNode.InnerText = "on";
                            hwgpsNode.AppendChild(tempNode);
                        }
                       removeConfigurationNodes();
@@ -539,7 +539,7 @@ namespace DuOS_Configuration_Tool
             string[] portNames = SerialPort.GetPortNames();
             foreach (string portName in portNames)
             {
-                if (serialComPort != null && portName == serialComPort.InnerText.ToString())
+                if (serialComPort != null && portName == serialComPort.InnerText)
                 { 
                 }
                 else

@@ -51,7 +51,7 @@ namespace DuOS_Configuration_Tool
             String[] curr_com_port = SerialPort.GetPortNames();
             foreach (string commport in curr_com_port)
             {
-                if ((node == null) || (commport != node.InnerText.ToString()))
+                if ((node == null) || (commport != node.InnerText))
                     SerialPortList.Items.Add(commport);
 
 
