@@ -41,16 +41,16 @@ namespace DuOS_Configuration_Tool
         private libSysEvent.DuOSDbg Dbg = libSysEvent.DuOSDbg.sDdbg;                    //!< Dbg class variable
         /**
 * \brief AdvancedSettings
-	 \n  public AdvancedSettings(MainWindow mainWindow, XmlNode lowResOptionBtn)
+	 \n  public AdvancedSettings(MainWindow mainWindow, XmlNode resModeNode)
 * 	 \n
 *  Constructor
 * 	 \n
 * \param[in] MainWindow mainWindow ;MainWindow class object
-	 \n  * \param[in] XmlNode lowResOptionBtn
+	 \n  * \param[in] XmlNode resModeNode
 * 	 \n
 * \return No return value
 */
-        public AdvancedSettings(MainWindow mainWindow, XmlNode lowResOptionBtn)
+        public AdvancedSettings(MainWindow mainWindow, XmlNode resModeNode)
         {
             InitializeComponent();
             MW = mainWindow;
@@ -70,7 +70,7 @@ namespace DuOS_Configuration_Tool
                 // otherwise 800 MB. Every other size uses 800 MB.
                 if (MW.ram_size >= 2048 && MW.ram_size < 3072)
                 {
-                    if (MW.lowResModeValue == 1 || lowResOptionBtn == null)
+                    if (MW.lowResModeValue == 1 || resModeNode == null)
                     {
                         duos_mem = 512;
                     }
@@ -170,10 +170,10 @@ namespace DuOS_Configuration_Tool
             PortForwarding.IsChecked = (int.Parse(port_forwarding.InnerText) != 0);
 
             //Moderate Resolution
-            System.Xml.XmlNode ml = doc.SelectSingleNode(MainWindow.ModerateResolution);
-            if(ml != null)
+            System.Xml.XmlNode moderateResolutionNode = doc.SelectSingleNode(MainWindow.ModerateResolution);
+            if(moderateResolutionNode != null)
             {
-                if ((int.Parse(ml.InnerText)) == 0)
+                if ((int.Parse(moderateResolutionNode.InnerText)) == 0)
                 {
                     moderateResolution.IsChecked = false;
                 }
@@ -292,17 +292,17 @@ namespace DuOS_Configuration_Tool
             // chosen size exceeds the base, so an unchanged default never adds a memory element.
             if (_config.SelectSingleNode("//memory") != null)
             {
-                System.Xml.XmlNode memoryx = _config.SelectSingleNode(MainWindow.MemorySize);
-                memoryx.InnerText = memorysize;
+                System.Xml.XmlNode memorySizeNode = _config.SelectSingleNode(MainWindow.MemorySize);
+                memorySizeNode.InnerText = memorysize;
             }
             else if (Convert.ToInt32(memorysize) > duos_mem)
             {
-                System.Xml.XmlNode system = _config.SelectSingleNode("duos/system");
-                System.Xml.XmlNode memory = _config.CreateNode(System.Xml.XmlNodeType.Element, "memory", null);
-                System.Xml.XmlNode Size = _config.CreateNode(System.Xml.XmlNodeType.Element, "size", null);
-                Size.InnerText = memorysize;
-                memory.AppendChild(Size);
-                system.AppendChild(memory);
+                System.Xml.XmlNode systemNode = _config.SelectSingleNode("duos/system");
+                System.Xml.XmlNode memoryNode = _config.CreateNode(System.Xml.XmlNodeType.Element, "memory", null);
+                System.Xml.XmlNode sizeNode = _config.CreateNode(System.Xml.XmlNodeType.Element, "size", null);
+                sizeNode.InnerText = memorysize;
+                memoryNode.AppendChild(sizeNode);
+                systemNode.AppendChild(memoryNode);
             }
             // SystemModify is only ever raised to 1 here, never cleared. It is set once the slider
             // has been moved after initial loading.
@@ -359,10 +359,10 @@ namespace DuOS_Configuration_Tool
             /**********************************************/
 
             //Moderate Resolution
-            System.Xml.XmlNode moderateResolution = _config.SelectSingleNode(MainWindow.ModerateResolution);
+            System.Xml.XmlNode moderateResolutionNode = _config.SelectSingleNode(MainWindow.ModerateResolution);
             // When the moderateresolution element is missing, it is created directly under duos,
             // not under duos/system where density and fps are created.
-            if (moderateResolution == null)
+            if (moderateResolutionNode == null)
             {
                 System.Xml.XmlNode duosNode = _config.SelectSingleNode("duos");
                 System.Xml.XmlNode moderateres = _config.CreateNode(System.Xml.XmlNodeType.Element, "moderateresolution", null);
@@ -373,7 +373,7 @@ namespace DuOS_Configuration_Tool
             }
             else
             {
-                moderateResolution.InnerText = moderateResolutionValue.ToString();
+                moderateResolutionNode.InnerText = moderateResolutionValue.ToString();
             }
             // IsChecked is a nullable bool. Only explicit true or false changes the XML, and the
             // indeterminate state leaves it untouched.
@@ -402,8 +402,8 @@ namespace DuOS_Configuration_Tool
                 {
                     // Unchecking removes the node selected by ManualDPI and resets the selection
                     // to index 1, which is the "160" entry in the list order filled in loadValues.
-                    System.Xml.XmlNode manualdpi = _config.SelectSingleNode(MainWindow.ManualDPI);
-                    manualdpi.ParentNode.RemoveChild(manualdpi);
+                    System.Xml.XmlNode densityNode = _config.SelectSingleNode(MainWindow.ManualDPI);
+                    densityNode.ParentNode.RemoveChild(densityNode);
                     selecteddpi = "160";
                     DPIDropDown.SelectedIndex = 1;
                 }
@@ -445,8 +445,8 @@ namespace DuOS_Configuration_Tool
             {
                 if (_config.SelectSingleNode("//fps") != null)
                 {
-                    System.Xml.XmlNode fps = _config.SelectSingleNode(MainWindow.FPS);
-                    fps.ParentNode.RemoveChild(fps);
+                    System.Xml.XmlNode fpsNode = _config.SelectSingleNode(MainWindow.FPS);
+                    fpsNode.ParentNode.RemoveChild(fpsNode);
                     configuredFPS = "60";
                     // Index 0 is "60" in the FPS list order, matching the reset value above.
                     FPSDropDown.SelectedIndex = 0;
