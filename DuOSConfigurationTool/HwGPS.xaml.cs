@@ -14,7 +14,7 @@ namespace DuOS_Configuration_Tool
     /// </summary>
     public partial class HwGPS : UserControl
     {
-        public static int check = 1;
+        public static int selectionHandlerEnabled = 1;
         private XmlDocument _config;
         private MainWindow MW;
         public string gpsstatus;
@@ -494,9 +494,9 @@ namespace DuOS_Configuration_Tool
 
         private void COMPortList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // check is cleared by SerialSelectionChanged while it rebuilds the list, so the Clear
-            // and re-add there do not run this handler.
-            if (check == 1)
+            // selectionHandlerEnabled is cleared by SerialSelectionChanged while it rebuilds the
+            // list, so the Clear and re-add there do not run this handler.
+            if (selectionHandlerEnabled == 1)
             {
                 // An empty list means it is being rebuilt; SelectedItem may be null then.
                 if (COMPortList.Items.Count != 0)
@@ -739,7 +739,7 @@ namespace DuOS_Configuration_Tool
         {
             // Disables COMPortList_SelectionChanged during the rebuild; it is reset to 1 after the
             // catch so a failure does not leave the handler disabled.
-            check = 0;
+            selectionHandlerEnabled = 0;
             try
             {
                 string selectedPort;
@@ -764,7 +764,7 @@ namespace DuOS_Configuration_Tool
             catch (Exception)
             {
             }
-            check = 1;
+            selectionHandlerEnabled = 1;
         }
     }
 }

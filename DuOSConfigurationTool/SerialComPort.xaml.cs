@@ -48,11 +48,11 @@ namespace DuOS_Configuration_Tool
             SerialPortList.Items.Add((string)MW.Resources["select"]);
 
 
-            String[] curr_com_port = SerialPort.GetPortNames();
-            foreach (string commport in curr_com_port)
+            String[] portNames = SerialPort.GetPortNames();
+            foreach (string portName in portNames)
             {
-                if ((node == null) || (commport != node.InnerText))
-                    SerialPortList.Items.Add(commport);
+                if ((node == null) || (portName != node.InnerText))
+                    SerialPortList.Items.Add(portName);
 
 
             }
@@ -213,10 +213,10 @@ namespace DuOS_Configuration_Tool
         /// Static, so it is shared by all instances. While GpsSelectionChanged rebuilds the list it
         /// is 0, so the rebuild's own selection changes are not sent back to GPS.
         /// </summary>
-        public static int check = 1;
+        public static int selectionHandlerEnabled = 1;
         private void SerialPortList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (check == 0)
+            if (selectionHandlerEnabled == 0)
                 return;
 
             if (SerialPortList.Items.Count != 0)
@@ -240,14 +240,14 @@ namespace DuOS_Configuration_Tool
             SerialPortList.Items.Add((string)MW.Resources["select"]);
 
 
-            String[] curr_com_port = SerialPort.GetPortNames();
+            String[] portNames = SerialPort.GetPortNames();
 
-            foreach (string commport in curr_com_port)
+            foreach (string portName in portNames)
             {
                 if (MainWindow.hwGPSPort == null)
-                    SerialPortList.Items.Add(commport);
-                else if (commport != MainWindow.hwGPSPort)
-                    SerialPortList.Items.Add(commport);
+                    SerialPortList.Items.Add(portName);
+                else if (portName != MainWindow.hwGPSPort)
+                    SerialPortList.Items.Add(portName);
 
 
                 
@@ -263,8 +263,9 @@ namespace DuOS_Configuration_Tool
         /// </summary>
         public void GpsSelectionChanged()
         {
-            check = 0;
-            // Any exception is swallowed, so check is always set back to 1 afterwards.
+            selectionHandlerEnabled = 0;
+            // Any exception is swallowed, so selectionHandlerEnabled is always set back to 1
+            // afterwards.
             try
             {
                 string selectedPort;
@@ -284,7 +285,7 @@ namespace DuOS_Configuration_Tool
             catch (Exception)
             {
             }
-            check = 1;
+            selectionHandlerEnabled = 1;
 
 
         }
