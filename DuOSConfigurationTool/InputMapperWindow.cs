@@ -147,17 +147,17 @@ namespace DuOS_Configuration_Tool
                 
             }
         }
-        private void writeToPackageFile(String section,String str)
+        private void writeToPackageFile(String section,String entry)
         {
             // Each package has one file, %USERPROFILE%\.DuOS\<packageName>.txt, holding [Keyboard]
             // and [Gamepad] sections. A missing file is treated as empty.
             string filename = Environment.GetEnvironmentVariable("USERPROFILE") + "\\.DuOS\\" + PackageNameEvents.packageName + ".txt";
-            List<String> str_readed = new List<String>();
+            List<String> lines = new List<String>();
             if (File.Exists(filename))
             {
                 foreach (string line in File.ReadAllLines(filename))
                 {
-                    str_readed.Add(line);
+                    lines.Add(line);
                 }
             }
 
@@ -166,36 +166,36 @@ namespace DuOS_Configuration_Tool
             // a blank line after the header and after each entry. ReadAllLines returns those as
             // empty strings, which the exact match and Opening both pass over. New entries go
             // straight under the header, newest first, and no duplicate check is made.
-            if (str_readed.IndexOf("[" + section + "]") < 0)
+            if (lines.IndexOf("[" + section + "]") < 0)
             {
-                str_readed.Insert(0, "["+section+"]"+Environment.NewLine);
-                str_readed.Insert(1, str);
+                lines.Insert(0, "["+section+"]"+Environment.NewLine);
+                lines.Insert(1, entry);
             }
             else
             {
-                str_readed.Insert(str_readed.IndexOf("[" + section + "]") + 1, str);
+                lines.Insert(lines.IndexOf("[" + section + "]") + 1, entry);
             }
             // File.Create truncates the file to empty, and the using closes the handle so
             // AppendAllText can reopen it. Lines are then appended one at a time; if an append
             // throws, the file keeps only the lines written so far. If the .DuOS folder is
             // missing, File.Create throws DirectoryNotFoundException.
             using (File.Create(filename)) { };
-            foreach (string line in str_readed)
+            foreach (string line in lines)
             {
                 File.AppendAllText(filename, line + Environment.NewLine);
             }
         }
 
-        private void removeFromPackageFile(String str)
+        private void removeFromPackageFile(String key)
         {
             string filename = Environment.GetEnvironmentVariable("USERPROFILE") + "\\.DuOS\\" + PackageNameEvents.packageName + ".txt";
-            List<String> str_readed = new List<String>();
+            List<String> lines = new List<String>();
             int index = -1;
             if (File.Exists(filename))
             {
                 foreach (string line in File.ReadAllLines(filename))
                 {
-                    str_readed.Add(line);
+                    lines.Add(line);
                 }
             }
 
@@ -203,21 +203,21 @@ namespace DuOS_Configuration_Tool
             // both sections and every gesture. Only one line goes: the text of the last match,
             // removed at its first occurrence. When nothing matches, the list is unchanged, but
             // the file is still rewritten.
-            foreach (string line in str_readed)
+            foreach (string line in lines)
             {
                 string[] fields = line.Split(':');
-                if (fields.Length >= 2 && fields[1] == str)
+                if (fields.Length >= 2 && fields[1] == key)
                 {
-                    index = str_readed.IndexOf(line);
+                    index = lines.IndexOf(line);
                 }
             }
             if (index != -1)
             {
-                str_readed.RemoveAt(index);
+                lines.RemoveAt(index);
             }
 
             using (File.Create(filename)) { };
-            foreach (string line in str_readed)
+            foreach (string line in lines)
             {
                 File.AppendAllText(filename, line + Environment.NewLine);
             }
@@ -417,7 +417,7 @@ namespace DuOS_Configuration_Tool
         private void Opening(object sender, EventArgs e)
         {
             string filename = Environment.GetEnvironmentVariable("USERPROFILE") + "\\.DuOS\\" + PackageNameEvents.packageName + ".txt";
-            List<String> str_readed = new List<String>();
+            List<String> mappedKeys = new List<String>();
             if (File.Exists(filename))
             {
                 foreach (string line in File.ReadAllLines(filename))
@@ -426,27 +426,27 @@ namespace DuOS_Configuration_Tool
                     // or gesture. Headers and blank lines have no ':' and are skipped. Arrow keys
                     // are stored as symbols and mapped back here to the captions their menu items
                     // use.
-                    string[] str = line.Split(':');
-                    if (str.Length >= 2)
+                    string[] fields = line.Split(':');
+                    if (fields.Length >= 2)
                     {
 
-                        if (str[1].Equals("&"))
+                        if (fields[1].Equals("&"))
                         {
-                            str[1] = "UP_ARROW";
+                            fields[1] = "UP_ARROW";
                         }
-                        else if (str[1].Equals("("))
+                        else if (fields[1].Equals("("))
                         {
-                            str[1] = "DOWN_ARROW";
+                            fields[1] = "DOWN_ARROW";
                         }
-                        else if (str[1].Equals("%"))
+                        else if (fields[1].Equals("%"))
                         {
-                            str[1] = "LEFT_ARROW";
+                            fields[1] = "LEFT_ARROW";
                         }
-                        else if (str[1].Equals("'"))
+                        else if (fields[1].Equals("'"))
                         {
-                            str[1] = "RIGHT_ARROW";
+                            fields[1] = "RIGHT_ARROW";
                         }
-                        str_readed.Add(str[1]);
+                        mappedKeys.Add(fields[1]);
                     }
                 }
             }
@@ -520,11 +520,11 @@ namespace DuOS_Configuration_Tool
                 // Tap therefore also shows checked under Swipe_Up, and gamepad A shows checked for
                 // a keyboard A. This loop only ever sets checks; only the click handlers clear
                 // them.
-                foreach (String str in str_readed)
+                foreach (String key in mappedKeys)
                 {
                     foreach (ToolStripMenuItem item in alphabetsToolStripMenuItem.DropDownItems)
                     {
-                        if (str == item.ToString())
+                        if (key == item.ToString())
                         {
                             item.CheckState = CheckState.Checked;
                         }
@@ -534,11 +534,11 @@ namespace DuOS_Configuration_Tool
             if (sender.ToString().Contains("Numbers"))
             {
                 this.numbersToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.toolStripMenuItem_0, this.toolStripMenuItem_1, this.toolStripMenuItem_2, this.toolStripMenuItem_3, this.toolStripMenuItem_4, this.toolStripMenuItem_5, this.toolStripMenuItem_6, this.toolStripMenuItem_7, this.toolStripMenuItem_8, this.toolStripMenuItem_9 });
-                foreach (String str in str_readed)
+                foreach (String key in mappedKeys)
                 {
                     foreach (ToolStripMenuItem item in numbersToolStripMenuItem.DropDownItems)
                     {
-                        if (str == item.ToString())
+                        if (key == item.ToString())
                         {
                             item.CheckState = CheckState.Checked;
                         }
@@ -548,11 +548,11 @@ namespace DuOS_Configuration_Tool
             if (sender.ToString().Contains("Gamepad"))
             {
                 this.gamepadToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.gAToolStripMenuItem, this.gBToolStripMenuItem, this.gCtoolStripMenuItem, this.gXToolStripMenuItem, this.gYToolStripMenuItem, this.gZtoolStripMenuItem, this.dUToolStripMenuItem, this.dDToolStripMenuItem, this.dLToolStripMenuItem, this.dRToolStripMenuItem, this.lJUtoolStripMenuItem, this.lJDtoolStripMenuItem, this.lJLtoolStripMenuItem, this.lJRtoolStripMenuItem, this.rJUToolStripMenuItem, this.rJDToolStripMenuItem, this.rJLToolStripMenuItem, this.rJRToolStripMenuItem, this.l1ToolStripMenuItem, this.l2ToolStripMenuItem, this.r1ToolStripMenuItem, this.r2ToolStripMenuItem });
-                foreach (String str in str_readed)
+                foreach (String key in mappedKeys)
                 {
                     foreach (ToolStripMenuItem item in gamepadToolStripMenuItem.DropDownItems)
                     {
-                        if (str == item.ToString())
+                        if (key == item.ToString())
                         {
                             item.CheckState = CheckState.Checked;
                         }
