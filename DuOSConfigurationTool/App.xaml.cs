@@ -123,10 +123,10 @@ namespace DuOS_Configuration_Tool
                 // SystemDrive\Users. It also replaces %USER_PROFILE% in the template.
                 path = path.Substring(path.LastIndexOf('\\') + 1);
 
-                string systemConfigFile = sysdrv + "\\Users\\" + path + "\\.DuOS";
+                string systemConfigFolder = sysdrv + "\\Users\\" + path + "\\.DuOS";
 
 
-                string systemconfigFileName = systemConfigFile + "\\config.xml";
+                string systemconfigFileName = systemConfigFolder + "\\config.xml";
                 string projectconfigFile = (string)Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\JALBEVIO\\DuOS", "UserDataDir", null);
                 // The registry value is concatenated directly, so it must end with a backslash. A
                 // missing value yields a bare relative "config\config.xml".
@@ -134,9 +134,9 @@ namespace DuOS_Configuration_Tool
 
                 if (!File.Exists(systemconfigFileName))
                 {
-                    if (!Directory.Exists(systemConfigFile))
+                    if (!Directory.Exists(systemConfigFolder))
                     {
-                        DirectoryInfo directoryInfo = Directory.CreateDirectory(systemConfigFile);
+                        DirectoryInfo directoryInfo = Directory.CreateDirectory(systemConfigFolder);
                         // The per-user .DuOS folder is created hidden on first run only.
                         directoryInfo.Attributes = FileAttributes.Hidden | FileAttributes.Directory;
                     }

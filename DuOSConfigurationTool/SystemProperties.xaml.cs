@@ -89,13 +89,13 @@ namespace DuOS_Configuration_Tool
                 XmlNode imeiNode;
                 byte[] buff = new byte[1024];
                 int offset = 0;
-                String inputValue;
+                String imei;
 
                 String model = txtModel.Text;
-                inputValue = txtImei.Text;
+                imei = txtImei.Text;
                 // ':' separates the fields of the "imei:model" payload, so it is rejected in both
                 // boxes.
-                if (model.Contains(":") || inputValue.Contains(":"))
+                if (model.Contains(":") || imei.Contains(":"))
                 {
                     System.Windows.Forms.MessageBox.Show((string)MW.Resources["special_char_check"], (string)MW.Resources["error"], MessageBoxButtons.OK);
                     return;
@@ -104,7 +104,7 @@ namespace DuOS_Configuration_Tool
 
                
                 // MaxLength 15 in the XAML caps typing, so this check catches shorter input.
-                if (inputValue.Length != 15)
+                if (imei.Length != 15)
                 {
                     System.Windows.Forms.MessageBox.Show((string)MW.Resources["imei_validate"], (string)MW.Resources["error"], MessageBoxButtons.OK);
                     return;
@@ -117,7 +117,7 @@ namespace DuOS_Configuration_Tool
                 {
                    
                     // For example "123456789012345:Pixel".
-                    string propsettings = inputValue + ":" + model;
+                    string propsettings = imei + ":" + model;
       
                     ubus.connect();
                     // offset is the running length of buff: header bytes plus the appended string,
