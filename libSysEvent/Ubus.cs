@@ -389,7 +389,7 @@ namespace libSysEvent
 
         public int read_message()
         {
-            int msg_len = 0;
+            int length = 0;
             try
             {
                 // ReadBytes keeps reading while the stream delivers the message in pieces, and
@@ -400,16 +400,16 @@ namespace libSysEvent
                     return -1;
                 }
                 header.CopyTo(msg_buf, 0);
-                msg_len = msg_buf[3] << 8 | msg_buf[2];
+                length = msg_buf[3] << 8 | msg_buf[2];
                 // The length field counts the 16-byte header too, so a value of 16 or less means
                 // no body and is rejected, as is anything above the 1024-byte buffer.
-                if (msg_len <= MessageHdr.SIZE || msg_len > msg_buf.Length)
+                if (length <= MessageHdr.SIZE || length > msg_buf.Length)
                 {
                     return -1;
                 }
-                msg_len -= MessageHdr.SIZE;
-                byte[] body = breader.ReadBytes(msg_len);
-                if (msg_len != body.Length)
+                length -= MessageHdr.SIZE;
+                byte[] body = breader.ReadBytes(length);
+                if (length != body.Length)
                 {
                     return -1;
                 }
@@ -425,10 +425,10 @@ namespace libSysEvent
                 Dbg.DuOSLog(Dbg.DUOS_ERR, "WARN: Connection Failure." + e.ToString());
                 return -1;
             }
-            // This assigns the field, not the local; the local held only the body size, so the
-            // header size is added back to give the full message length.
-            this.msg_len = msg_len + MessageHdr.SIZE;
-            return (msg_len + MessageHdr.SIZE);
+            // length held only the body size, so the header size is added back to give the full
+            // message length.
+            msg_len = length + MessageHdr.SIZE;
+            return (length + MessageHdr.SIZE);
         }
 
 
